@@ -1,0 +1,44 @@
+namespace MIVEFEN.Connectivity.Internal
+{
+    /// <summary>
+    /// Forwards each call to ConnectivityAndroid. Its queries initialise lazily, but Register and
+    /// Deregister rely on Init.
+    /// </summary>
+    public class ConnectivitySetterAndroid : IConnectivity
+    {
+        public void Init()
+        {
+            ConnectivityAndroid.Init();
+        }
+
+        public bool IsConnected()
+        {
+            return ConnectivityAndroid.IsConnected();
+        }
+
+        public bool IsConnectedWifi()
+        {
+            return ConnectivityAndroid.IsConnectedWifi();
+        }
+
+        public bool IsConnectedMobile()
+        {
+            return ConnectivityAndroid.IsConnectedMobile();
+        }
+
+        public bool IsConnectedFast()
+        {
+            return ConnectivityAndroid.IsConnectedFast();
+        }
+
+        public void Deregister()
+        {
+            ConnectivityAndroid.Deregister();
+        }
+
+        public void Register()
+        {
+            ConnectivityAndroid.Register();
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace MIVEFEN.PlayFabPhotonPlugin
+{
+    /// <summary>
+    /// Each implementer reports its own AccountType through Type.
+    /// </summary>
+    public interface AccountInfo
+    {
+        AccountType Type { get; }
+    }
+}

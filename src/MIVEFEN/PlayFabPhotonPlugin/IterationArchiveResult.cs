@@ -1,0 +1,7 @@
+namespace MIVEFEN.PlayFabPhotonPlugin
+{
+    /// <summary>
+    /// Passes a single IterationArchive, not a list.
+    /// </summary>
+    public delegate void IterationArchiveResult(IterationArchive iterationArchiveList);
+}

@@ -1,0 +1,10 @@
+namespace MIVEFEN.PlayFabPhotonPlugin
+{
+    /// <summary>
+    /// Implementers expose only their AccountType through this interface.
+    /// </summary>
+    public interface LoginData
+    {
+        AccountType Type { get; }
+    }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Member names are lower camel case, and ToString returns them as written.
+/// </summary>
+public enum NitroType {
+    criticalNitro,
+    skillNitro
+}

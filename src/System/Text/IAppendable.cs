@@ -1,0 +1,10 @@
+namespace System.Text
+{
+    public interface IAppendable
+    {
+        /// <summary>
+        /// Writes into the given builder and returns a StringBuilder, so calls can chain.
+        /// </summary>
+        StringBuilder AppendTo(StringBuilder builder);
+    }
+}
