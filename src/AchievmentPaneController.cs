@@ -4,6 +4,7 @@ using DG.Tweening;
 using UnityEngine;
 using UnityEngine.UI;
 using MIVEFEN.Localization;
+using MIVEFEN;
 
 /// <summary>
 /// Achievement list pane. A coroutine started in Init refreshes the rows and the collect-all button

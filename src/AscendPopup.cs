@@ -1,4 +1,5 @@
 using UnityEngine;
+using MIVEFEN;
 
 public class AscendPopup : MonoBehaviour, IClose
 {

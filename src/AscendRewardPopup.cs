@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using TMPro;
 using MIVEFEN.Localization;
-using Facebook;
 
 public class AscendRewardPopup : MonoBehaviour, IClose
 {

@@ -1,8 +1,8 @@
 using System.Collections;
 using System.Collections.Generic;
-using MIVEFEN.Animation;
 using MIVEFEN.Localization;
 using UnityEngine;
+using MIVEFEN;
 
 /// <summary>
 /// First tutorial: offers to skip, then teaches the performance readouts, tap practice, nitro, and

@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using UnityEngine;
+using Object = System.Object;
 using CodeStage.AntiCheat.ObscuredTypes;
 
 /// <summary>

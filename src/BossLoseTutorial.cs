@@ -2,6 +2,7 @@ using UnityEngine;
 using System.Collections;
 using MIVEFEN.Localization;
 using UnityEngine.UI;
+using MIVEFEN;
 
 /// <summary>
 /// Shown after losing a boss race: opens the parts, buys one engine upgrade, closes the parts and

@@ -1,6 +1,7 @@
 using MIVEFEN.Localization;
 using UnityEngine;
 using UnityEngine.UI;
+using MIVEFEN;
 
 /// <summary>
 /// Car pack window; data.amount holds premium, a perk index counted from one, and a car id.

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using MIVEFEN.Localization;
 using UnityEngine;
 using UnityEngine.UI;
+using MIVEFEN;
 
 /// <summary>
 /// Card album with one tab per rarity; Init builds every card once, and Show and Close open and

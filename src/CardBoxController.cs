@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
+using MIVEFEN;
 
 /// <summary>
 /// Drives one reward-box opening: shows the box, reveals the grouped cards one stack per action,

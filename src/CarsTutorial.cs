@@ -1,5 +1,4 @@
 using System.Collections;
-using MIVEFEN.Animation;
 using MIVEFEN.Localization;
 using UnityEngine;
 using UnityEngine.UI;

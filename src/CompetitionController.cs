@@ -2,6 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using DG.Tweening;
 using UnityEngine;
+using MIVEFEN;
 
 /// <summary>
 /// Scrolling panel of 20 league rows; slides in and out vertically and keeps the main camera off

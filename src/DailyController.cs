@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections;
+using MIVEFEN;
 
 /// <summary>
 /// Daily login reward popup; list holds one element per day, and activeDaily is a 0-based index

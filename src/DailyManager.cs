@@ -1,6 +1,4 @@
 using System;
-using Assets._3._Managers;
-using GameAnalyticsSDK;
 using UnityEngine;
 
 /// <summary>

@@ -6,6 +6,7 @@ using MIVEFEN.LitJson;
 using MIVEFEN.PlayFabPhotonPlugin;
 using UnityEngine;
 using UnityEngine.UI;
+using MIVEFEN;
 
 /// <summary>
 /// Shown when a social login finds saved progress different from the local one; lets the player

@@ -7,8 +7,7 @@ using System;
 using MIVEFEN.Localization;
 using UnityEngine.EventSystems;
 using DG.Tweening;
-using UnityEngine.Rendering;
-using UnityEngineInternal;
+using MIVEFEN;
 
 /// <summary>
 /// Central UI hub for the game screen; Awake publishes this component as the static instance, so it
@@ -771,7 +770,7 @@ public class GUIController : MonoBehaviour
         for (int i = 0; i < ids.Length; i++)
         {
             int id = ids[i];
-            CarType type = CarContainer.Instance.GetCar(id);
+            CarData type = CarContainer.Instance.GetCar(id);
             string name = MIVEFEN.Localization.LocalizationManager.GetText(type.localizationId);
             blueprintContainer.AddBlueprint(name, SpriteHolder.instance.blueprintSprite);
         }

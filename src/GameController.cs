@@ -10,6 +10,7 @@ using MIVEFEN.Localization;
 using System.Diagnostics;
 using MIVEFEN;
 using UnityEngine.EventSystems;
+using MIVEFEN.AssetBundles;
 
 public class GameController : MonoBehaviour
 {

@@ -1,11 +1,7 @@
 using System;
 using CodeStage.AntiCheat.ObscuredTypes;
-using Stores;
-using Stores.Catalog;
-using MIVEFEN.AssetsBundle;
 using MIVEFEN.LitJson;
 using UnityEngine;
-using UnityEngine.Analytics;
 
 /// <summary>
 /// Static entry point that boots every data system, tracks the current stage and opponent, and pays
@@ -149,7 +145,7 @@ public class GameManager : MonoBehaviour
 
     /// <summary>
     /// Result = base × (1 + skill + ascend soft) × (1 + type bonus). For example, base 100, skill
-    /// 0.5, ascend 0.2, type bonus 0.1 gives 100 × 1.7 × 1.1 = 187. Types other than Regular and
+    /// 0.5, ascend 0.2, type bonus 0.1 gives 100 × 1.7 × 1.1 = 187. Types other than Normal and
     /// Boss get the unscaled base.
     /// </summary>
     public static BigNumber RewardForOpponent(Opponent opponent)
@@ -159,7 +155,7 @@ public class GameManager : MonoBehaviour
         float skillBonus = BasicUpgradeSkillsManager.GetAllBonus(BasicUpgradeSkillBonusType.GoldDropped);
         float AscendFromSoftBonus = AscendManager.GetSoftBonus();
 
-        if (opponent.type == OpponentType.Regular)
+        if (opponent.type == OpponentType.Normal)
         {
             var bonus = AscendManager.GetAscendBonusByType(AscendType.SoftForOpponent);
             reward = reward * (1 + skillBonus + AscendFromSoftBonus) * (1 + bonus);
@@ -188,7 +184,7 @@ public class GameManager : MonoBehaviour
             reward *= 2;
         PlayerAmountController.Instance.forceUpdate = true;
 
-        if (opponent.type == OpponentType.Regular)
+        if (opponent.type == OpponentType.Normal)
         {
             PlayerAmountController.Instance.SoftAmount += reward.FloorRoundedValue();
             PlayerDataController.DefeatedOpponents++;

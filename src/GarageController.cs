@@ -2,8 +2,8 @@ using DG.Tweening;
 using MIVEFEN.Localization;
 using UnityEngine;
 using UnityEngine.UI;
-using UnityEngine.Playables;
 using System.Collections;
+using MIVEFEN;
 
 /// <summary>
 /// Garage screen controller: browses cars by 1-based number, shows bonuses and garage level,

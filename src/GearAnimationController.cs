@@ -13,7 +13,7 @@ public class GearAnimationController : MonoBehaviour {
     /// </summary>
     public void Animation(List<CarGear> carGears, float nitroScore, NitroDevidersSeter nitroDevider)
     {
-        DividerAnimData deviderGear = null;
+        DividerAnimData deviderGear = default(DividerAnimData);
 
         GearNumberAnimData numGear = nitroDevider.GetNitroNumber();
         GearNumberAnimData numGear1;

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using MIVEFEN.PlayFabPhotonPlugin;
 using UnityEngine;
 using UnityEngine.Purchasing;
+using MIVEFEN;
 #if UNITY_IOS
 using Unity.Notifications.iOS;
 #endif

@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
+using MIVEFEN;
 
 /// <summary>
 /// Popup with an ascend upgrade's level, its bonuses now and at the next level, and the option to

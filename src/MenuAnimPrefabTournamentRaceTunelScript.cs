@@ -1,4 +1,5 @@
 using UnityEngine;
+using MIVEFEN;
 
 /// <summary>
 /// Plays the tunnel race preview and spawns four tunnel copies under tunelHolder.

@@ -3,13 +3,12 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using SimpleJSON;
 using DG.Tweening;
 using MIVEFEN.PlayFabPhotonPlugin;
-using MIVEFEN.Leaderboard;
 using MIVEFEN.Localization;
 using UnityEngine.Purchasing;
 using Facebook.Unity;
+using MIVEFEN;
 
 /// <summary>
 /// Slide-up menu with five tabs. The shown position is y = -canvasHeight/2. The hidden position is

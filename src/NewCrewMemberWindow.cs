@@ -1,5 +1,4 @@
 using UnityEngine;
-using MIVEFEN.Event;
 
 /// <summary>
 /// Fills a popup with an ascend upgrade's level, current and next bonus, card level and description

@@ -1,6 +1,5 @@
 using UnityEngine;
 using DG.Tweening;
-using VacuumShaders.CurvedWorld;
 
 public class OpponentController : MonoBehaviour
 {

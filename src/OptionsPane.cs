@@ -4,10 +4,10 @@ using MIVEFEN.Localization;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.SceneManagement;
-using MIVEFEN.Leaderboard;
 using MIVEFEN.PlayFabPhotonPlugin;
 using DG.Tweening;
 using Facebook.Unity;
+using MIVEFEN;
 
 public class OptionsPane : MonoBehaviour, IClose, IGuiControl
 {

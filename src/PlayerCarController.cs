@@ -2,7 +2,6 @@ using System.Dynamic;
 using UnityEngine;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine.SceneManagement;
-using MIVEFEN.Audio;
 
 /// <summary>
 /// Player car: swaps models, drives the state machine each frame, and shows the gear score label.
@@ -83,7 +82,7 @@ public class PlayerCarController : CarController
         if (car != null)
             Destroy(car.gameObject);
 
-        GameObject go = Instantiate(GamePrefabHolder.instance.GetCar(index));
+        GameObject go = Instantiate(GamePrefabHolder.instance.GetCar(index, false));
         Car newCar = go.GetComponent<Car>();
 
         car = newCar;

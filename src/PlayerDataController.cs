@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using CymeTia.API;
 #if UNITY_IOS
 using Unity.Notifications.iOS;
 #endif

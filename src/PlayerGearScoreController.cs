@@ -1,4 +1,3 @@
-using UnityEngine.PlayerLoop;
 
 public class PlayerGearScoreController {
 

@@ -7,7 +7,6 @@ using MIVEFEN.Localization;
 using UnityEngine.SceneManagement;
 using MIVEFEN.PlayFabPhotonPlugin;
 using MIVEFEN.Connectivity.Internal;
-using MIVEFEN.IAP;
 
 /// <summary>
 /// Owns the online account lifecycle for the whole game; survives scene loads and is reached

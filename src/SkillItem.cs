@@ -1,6 +1,7 @@
 using MIVEFEN.Localization;
 using UnityEngine;
 using UnityEngine.UI;
+using MIVEFEN;
 
 /// <summary>
 /// One row in the skill list; shows level, bonus, next-upgrade gain and cost for the skill at

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
-using Stores;
 using UnityEngine;
 using UnityEngine.UI;
+using MIVEFEN;
 
 
 /// <summary>

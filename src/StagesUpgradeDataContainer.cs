@@ -112,13 +112,13 @@ public class SkillsManager
     }
 
     /// <summary>
-    /// Gacha checks only the paid flag, Ad only the ad flag, and any other method accepts either.
+    /// Normal checks only the paid flag, Ad only the ad flag, and any other method accepts either.
     /// </summary>
     public static bool GetSkillActive(SkillID skillId, SkillActivationMethod method)
     {
         OwnedSkill skill = ownedSkillsLevel[(int)skillId];
 
-        if (method == SkillActivationMethod.Gacha)
+        if (method == SkillActivationMethod.Normal)
             return skill.isActive;
         else if (method == SkillActivationMethod.Ad)
             return skill.isAdActive;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using MIVEFEN.PlayFabPhotonPlugin;
-using MIVEFEN.Sounds;
 using MIVEFEN.Localization;
 using UnityEngine;
 using UnityEngine.UI;
@@ -29,8 +28,8 @@ public class StartTournamentPopup : TournamentPopup {
 		button.sprite = tournamentOpen ? SpriteHolder.instance.greenButtonSprite : SpriteHolder.instance.grayButtonSprite;
 		gameObject.SetActive (true);
         
-        tunelAnim.activateAnim();
-        raceAnim.activateAnim();
+        tunelAnim.activateAnim(false);
+        raceAnim.activateAnim(false);
 		Init (tournament, startTime, true);
 		SetRewards ();
 		ascendPopup.SetActive (false);

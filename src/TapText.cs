@@ -1,5 +1,6 @@
 using DG.Tweening;
 using UnityEngine;
+using MIVEFEN;
 
 /// <summary>
 /// Climbing text in game after "tap"

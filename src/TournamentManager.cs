@@ -7,7 +7,6 @@ using UnityEngine.SceneManagement;
 using System;
 using System.Text;
 using MIVEFEN.Localization;
-using MiniJSON;
 using MIVEFEN.LitJson;
 
 /// <summary>

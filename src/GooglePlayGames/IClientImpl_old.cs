@@ -1,7 +1,5 @@
 using System;
 using GooglePlayGames.BasicApi;
-using GooglePlayGames.BasicApi.SavedGame;
-using GooglePlayGames.BasicApi.Video;
 
 namespace GooglePlayGames {
     internal delegate void ReportProgress(string id, double progress, Action<bool> callback);

@@ -8,7 +8,7 @@ namespace MIVEFEN.Networking
 	/// A thread-safe queue which enables a thread to dequeue messages in a blocking or
 	/// non-blocking fashion
 	/// </summary>
-	sealed class BlockingQueue<T> : IBlockingQueue<T> where T : class
+	sealed class BlockingQueue<T> : IBlockingQueue<T>, IDisposable where T : class
 	{
 		private bool disposed = false;
 

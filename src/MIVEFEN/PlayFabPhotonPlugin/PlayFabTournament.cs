@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using PlayFab;
-using PlayFab.CloudScriptModels;
 using System;
 using MIVEFEN.LitJson;
 using UnityEngine.Purchasing;

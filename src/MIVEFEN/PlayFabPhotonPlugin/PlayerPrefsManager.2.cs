@@ -5,8 +5,6 @@ using PlayFab;
 using PlayFab.Json;
 using System;
 using PlayFab.ClientModels;
-using Stores.Apple;
-using Stores;
 
 namespace MIVEFEN.PlayFabPhotonPlugin
 {

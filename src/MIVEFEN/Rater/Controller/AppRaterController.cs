@@ -354,7 +354,7 @@ namespace MIVEFEN.Rater.Controller
 			
 			// ShownInSession is set before RaterWillOpen so a handler calling ShowAppRater again
 			// gets AlreadyShown.
-			if (CanShowRaterForTrigger (trigger) == RaterShowResult.CanShow) {
+			if (CanShowRaterForTrigger (trigger) == RaterShowResult.Ok) {
 				ShownInSession = true;
 
 				if (RaterWillOpen != null) {
@@ -392,11 +392,11 @@ namespace MIVEFEN.Rater.Controller
 			} else {
 				foreach (var cond in conditions) {
 					if (!cond.Value.IsSatisfied()) {
-						return RaterShowResult.ConditionsNotMet;
+						return RaterShowResult.ConditionsNotSatisfied;
 					}
 				}
 
-				return RaterShowResult.CanShow;
+				return RaterShowResult.Ok;
 			}
 		}
 		

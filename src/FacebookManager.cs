@@ -1,0 +1,61 @@
+using System.Collections.Generic;
+using Facebook.Unity;
+
+/// <summary>
+/// The game's calls into the Facebook SDK. Init and login results go back through SocialMedia,
+/// which passes them to its registered callback.
+/// </summary>
+public static class FacebookManager
+{
+    public static string userID;
+
+    /// <summary>
+    /// Once the SDK is up, SocialMedia.CheckLogged reports whether a login is still active.
+    /// </summary>
+    public static void FBInitialization()
+    {
+        if (!FB.IsInitialized)
+        {
+            FB.Init(InitCallback);
+        }
+        else
+        {
+            InitCallback();
+        }
+    }
+
+    private static void InitCallback()
+    {
+        if (FB.IsLoggedIn)
+        {
+            userID = AccessToken.CurrentAccessToken.UserId;
+        }
+        SocialMedia.CheckLogged();
+    }
+
+    public static void LoginToFacebook()
+    {
+        FB.LogInWithReadPermissions(new List<string> { "public_profile", "user_friends" }, AuthCallback);
+    }
+
+    /// <summary>
+    /// A cancelled or failed login reports false.
+    /// </summary>
+    private static void AuthCallback(ILoginResult result)
+    {
+        if (FB.IsLoggedIn)
+        {
+            userID = AccessToken.CurrentAccessToken.UserId;
+            SocialMedia.SetLogged(true);
+        }
+        else
+        {
+            SocialMedia.SetLogged(false);
+        }
+    }
+
+    public static void ShowFacebookRequestDialog(string message, string title, string data)
+    {
+        FB.AppRequest(message, data: data, title: title);
+    }
+}

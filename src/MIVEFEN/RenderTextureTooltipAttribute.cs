@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace MIVEFEN
+{
+    /// <summary>
+    /// Inspector marker on a RenderTexture field; it carries no data.
+    /// </summary>
+    public class RenderTextureTooltipAttribute : PropertyAttribute
+    {
+    }
+}

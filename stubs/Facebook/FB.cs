@@ -1,0 +1,76 @@
+// Stand-in for the Facebook SDK's Facebook.Unity.FB: Init calls back on a later frame; a login
+// succeeds on a later frame for one local player whose user id and token come from
+// SystemInfo.deviceUniqueIdentifier, unless a test has set StandInFacebook.NextLoginCancelled; an app
+// request sends nothing and answers cancelled (no friend can be picked here).
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Facebook.Unity
+{
+    public delegate void InitDelegate();
+
+    public delegate void HideUnityDelegate(bool isUnityShown);
+
+    public delegate void FacebookDelegate<T>(T result) where T : IResult;
+
+    public static class FB
+    {
+        public static bool IsInitialized { get; private set; }
+
+        public static bool IsLoggedIn
+        {
+            get { return AccessToken.CurrentAccessToken != null; }
+        }
+
+        public static void Init(InitDelegate onInitComplete = null, HideUnityDelegate onHideUnity = null)
+        {
+            EngineHost.Post(() =>
+            {
+                IsInitialized = true;
+                onInitComplete?.Invoke();
+            });
+        }
+
+        public static void ActivateApp()
+        {
+        }
+
+        public static void LogInWithReadPermissions(IEnumerable<string> permissions = null, FacebookDelegate<ILoginResult> callback = null)
+        {
+            EngineHost.Post(() =>
+            {
+                StandInResult result = new StandInResult();
+                if (StandInFacebook.NextLoginCancelled)
+                {
+                    StandInFacebook.NextLoginCancelled = false;
+                    result.Cancelled = true;
+                    result.RawResult = "{\"cancelled\":true}";
+                }
+                else
+                {
+                    string userId = "fb" + SystemInfo.deviceUniqueIdentifier;
+                    AccessToken.CurrentAccessToken = new AccessToken { UserId = userId, TokenString = "token-" + userId };
+                    result.AccessToken = AccessToken.CurrentAccessToken;
+                    result.RawResult = "{\"user_id\":\"" + userId + "\"}";
+                }
+                callback?.Invoke(result);
+            });
+        }
+
+        public static void LogOut()
+        {
+            AccessToken.CurrentAccessToken = null;
+        }
+
+        public static void AppRequest(string message, IEnumerable<string> to = null, IEnumerable<object> filters = null, IEnumerable<string> excludeIds = null, int? maxRecipients = null, string data = "", string title = "", FacebookDelegate<IAppRequestResult> callback = null)
+        {
+            EngineHost.Post(() => callback?.Invoke(new StandInResult { Cancelled = true, RawResult = "{\"cancelled\":true}" }));
+        }
+    }
+
+    /// <summary>Stand-in only: a switch a test sets so that the next login answers cancelled.</summary>
+    public static class StandInFacebook
+    {
+        public static bool NextLoginCancelled;
+    }
+}

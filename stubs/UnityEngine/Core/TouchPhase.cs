@@ -1,0 +1,8 @@
+// Stand-in for Unity's UnityEngine.TouchPhase.
+namespace UnityEngine
+{
+    public enum TouchPhase
+    {
+        Began
+    }
+}

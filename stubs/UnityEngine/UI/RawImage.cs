@@ -1,0 +1,11 @@
+// Stand-in for Unity's UnityEngine.UI.RawImage: a UI element showing a texture, which it holds.
+namespace UnityEngine.UI
+{
+    public class RawImage : MaskableGraphic
+    {
+        [SerializeField]
+        private Texture m_Texture;
+
+        public Texture texture { get { return m_Texture; } set { m_Texture = value; } }
+    }
+}
