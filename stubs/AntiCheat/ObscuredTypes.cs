@@ -7,7 +7,7 @@ namespace CodeStage.AntiCheat.ObscuredTypes
     [Serializable]
     public struct ObscuredInt : IEquatable<ObscuredInt>
     {
-        private int value;
+        [UnityEngine.SerializeField] private int value;
 
         public static implicit operator ObscuredInt(int value) { return new ObscuredInt { value = value }; }
         public static implicit operator int(ObscuredInt value) { return value.value; }
@@ -21,7 +21,7 @@ namespace CodeStage.AntiCheat.ObscuredTypes
     [Serializable]
     public struct ObscuredFloat : IEquatable<ObscuredFloat>
     {
-        private float value;
+        [UnityEngine.SerializeField] private float value;
 
         public static implicit operator ObscuredFloat(float value) { return new ObscuredFloat { value = value }; }
         public static implicit operator float(ObscuredFloat value) { return value.value; }
@@ -35,7 +35,7 @@ namespace CodeStage.AntiCheat.ObscuredTypes
     [Serializable]
     public struct ObscuredDouble : IEquatable<ObscuredDouble>
     {
-        private double value;
+        [UnityEngine.SerializeField] private double value;
 
         public static implicit operator ObscuredDouble(double value) { return new ObscuredDouble { value = value }; }
         public static implicit operator double(ObscuredDouble value) { return value.value; }

@@ -202,10 +202,10 @@ namespace PlayFab
             Call(() => new ModifyUserVirtualCurrencyResult { Balance = Server.AddVirtualCurrency(request.VirtualCurrency, -request.Amount) }, onSuccess, onError, customData);
         }
 
-        /// <summary>Only the real server's cloud scripts could answer: always an error.</summary>
+        /// <summary>Only the scripts that keep the caller's own data run; any other is an error.</summary>
         public static void ExecuteCloudScript(ExecuteCloudScriptRequest request, Action<ExecuteCloudScriptResult> onSuccess, Action<PlayFabError> onError, object customData = null)
         {
-            Call<ExecuteCloudScriptResult>(() => Server.Check(false, PlayFabErrorCode.CloudScriptNotFound, "The stand-in server runs no cloud script: " + request.FunctionName), onSuccess, onError, customData);
+            Call(() => Server.ExecuteCloudScript(request.FunctionName, request.FunctionParameter), onSuccess, onError, customData);
         }
 
         /// <summary>Only the real server could validate a receipt: always an error.</summary>

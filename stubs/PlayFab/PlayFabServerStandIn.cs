@@ -1,12 +1,15 @@
 // Stand-in for the PlayFab server itself (not an SDK type): a small in-memory server that the
 // PlayFabClientAPI stand-in talks to. Accounts are found by their linked ids (custom id, device ids,
 // Facebook token, Google auth code ...); the one of the last login is the session's account. Title
-// data, display names, links and virtual currency are stored and answered as set; cloud scripts and
+// data, display names, links and virtual currency are stored and answered as set; so are the cloud
+// scripts that keep only the caller's own session ticket and player prefs. Other cloud scripts and
 // receipt validation, which only the real server's own scripts could answer, fail with an error.
 // Reset/Load/Save/SetTitleData/GetAccount are stand-in-only hooks for the host and tests.
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Text.Json;
+using System.Text.Json.Nodes;
 using PlayFab.ClientModels;
 using PlayFab.Json;
 
@@ -23,6 +26,12 @@ namespace PlayFab
             public string Password { get; set; }
             public string DisplayName { get; set; }
             public Dictionary<string, int> VirtualCurrency { get; set; } = new Dictionary<string, int>();
+            /// <summary>The player prefs the cloud scripts store, by pref key.</summary>
+            public Dictionary<string, string> UserData { get; set; } = new Dictionary<string, string>();
+            /// <summary>The ticket last stored by "SetSessionTicket"; a session holding another is stale.</summary>
+            public string SessionTicket { get; set; }
+            /// <summary>The device that last sent the prefs, as "UpdateUserData" got it.</summary>
+            public Dictionary<string, string> Revision { get; set; }
         }
 
         private class State
@@ -211,6 +220,64 @@ namespace PlayFab
             account.VirtualCurrency.TryGetValue(currency, out int balance);
             account.VirtualCurrency[currency] = balance + amount;
             return balance + amount;
+        }
+
+        /// <summary>
+        /// Runs the cloud scripts that only store and answer the caller's own data; any other fails
+        /// as not found. Parameters are read as the JSON the SDK sends; a stale "sessionTicket"
+        /// fails the script with the message "WrongSessionTicket", and data is answered as a JSON
+        /// string, which the plug-in parses.
+        /// </summary>
+        internal static ExecuteCloudScriptResult ExecuteCloudScript(string name, object functionParameter)
+        {
+            Account account = Session();
+            JsonNode parameters = JsonSerializer.SerializeToNode(functionParameter, new JsonSerializerOptions { IncludeFields = true });
+            string ticket = (string)parameters?["sessionTicket"];
+            ExecuteCloudScriptResult result = new ExecuteCloudScriptResult();
+            switch (name)
+            {
+                case "SetSessionTicket":
+                    account.SessionTicket = ticket;
+                    return result;
+                case "CheckSessionTicket":
+                case "UpdateUserData":
+                    if (ticket != account.SessionTicket)
+                    {
+                        result.Error = new ScriptExecutionError { Message = "WrongSessionTicket" };
+                    }
+                    else if (name == "UpdateUserData")
+                    {
+                        Check(parameters["PurchasesToClaim"].AsArray().Count == 0, PlayFabErrorCode.InvalidReceipt, "The stand-in server validates no purchase");
+                        foreach (KeyValuePair<string, JsonNode> item in parameters["PlayerPrefsToSend"].AsObject())
+                        {
+                            account.UserData[item.Key] = (string)item.Value;
+                        }
+                        foreach (JsonNode key in parameters["KeysToRemove"].AsArray())
+                        {
+                            account.UserData.Remove((string)key);
+                        }
+                        account.Revision = parameters["Revision"].Deserialize<Dictionary<string, string>>();
+                    }
+                    return result;
+                case "GetAllPlayerPrefs":
+                    result.FunctionResult = JsonSerializer.Serialize(new Dictionary<string, object> { ["revisionData"] = account.Revision ?? new Dictionary<string, string>(), ["playerPrefs"] = account.UserData });
+                    return result;
+                case "GetUserData":
+                    string user = (string)parameters["User"];
+                    Check(user == account.PlayFabId, PlayFabErrorCode.CloudScriptNotFound, "The stand-in server answers GetUserData only for the caller's own account");
+                    List<string> keys = parameters["Keys"].Deserialize<List<string>>();
+                    Dictionary<string, string> data = new Dictionary<string, string>();
+                    foreach (KeyValuePair<string, string> item in account.UserData)
+                    {
+                        if (keys.Count == 0 || keys.Contains(item.Key))
+                        {
+                            data.Add(item.Key, item.Value);
+                        }
+                    }
+                    result.FunctionResult = JsonSerializer.Serialize(new Dictionary<string, object> { ["playfabID"] = user, ["data"] = data });
+                    return result;
+            }
+            throw new ServerError(PlayFabErrorCode.CloudScriptNotFound, "The stand-in server runs no cloud script: " + name);
         }
 
         internal static void Check(bool condition, PlayFabErrorCode code, string message)
