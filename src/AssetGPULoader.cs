@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 /// <summary>
@@ -33,10 +34,27 @@ public class AssetGPULoader : MonoBehaviour
     }
 
     /// <summary>
-    /// The engine uploads an object's meshes and textures on its first draw. The game builds on a
-    /// stand-in engine that draws nothing, so there is nothing to upload ahead.
+    /// The engine uploads an object's meshes and textures on its first draw, so a pooled object is
+    /// shown for one frame while it still sits in the pool, then hidden again. An object taken from
+    /// the pool before then is left as it is.
     /// </summary>
     public void PreLoadObject(GameObject obj)
     {
+        StartCoroutine(DrawOnce(obj));
+    }
+
+    private IEnumerator DrawOnce(GameObject obj)
+    {
+        yield return null;
+        if (obj == null || obj.activeSelf)
+        {
+            yield break;
+        }
+        obj.SetActive(true);
+        yield return null;
+        if (obj != null)
+        {
+            obj.SetActive(false);
+        }
     }
 }

@@ -1,8 +1,9 @@
 /// <summary>
-/// Values run from 0 without gaps; the value is the column block in the upgrade tables.
+/// Values run from 0 without gaps; the value is the column block in the upgrade tables. The car
+/// parts come first, so card and milestone ids 0..24 are the parts (CardAlbumController,
+/// BasicUpgradeSkillsManager.LoadOwnedSkills); Tap is last and has no icon of its own.
 /// </summary>
 public enum BasicUpgradeType {
-    Tap,
     SteeringWheel,
     Engine,
     Gears,
@@ -27,5 +28,6 @@ public enum BasicUpgradeType {
     WeightReduction,
     Pistons,
     ABS,
-    Turbocharger
+    Turbocharger,
+    Tap
 }

@@ -1,5 +1,6 @@
 // Stand-in for Unity's immediate-mode GUI (UnityEngine.GUI, GUILayout, GUIStyle, GUISkin), used only by debug and
-// mock-ad OnGUI code: nothing is drawn and no button is ever pressed.
+// mock-ad OnGUI code: nothing is drawn; the texts of buttons and boxes are kept for the host's screen, and a
+// button is pressed when the host clicks its text (EngineHost.ClickGUI).
 namespace UnityEngine
 {
     public class GUIStyle
@@ -32,12 +33,13 @@ namespace UnityEngine
 
         public static int depth { get; set; }
 
-        public static bool Button(Rect position, string text) { return false; }
+        public static bool Button(Rect position, string text) { return EngineHost.GUIButton(text); }
 
-        public static bool Button(Rect position, string text, GUIStyle style) { return false; }
+        public static bool Button(Rect position, string text, GUIStyle style) { return EngineHost.GUIButton(text); }
 
         public static void Box(Rect position, string text, GUIStyle style)
         {
+            EngineHost.GUITexts.Add(text);
         }
     }
 
@@ -57,8 +59,9 @@ namespace UnityEngine
 
         public static void Box(string text)
         {
+            EngineHost.GUITexts.Add(text);
         }
 
-        public static bool Button(string text) { return false; }
+        public static bool Button(string text) { return EngineHost.GUIButton(text); }
     }
 }

@@ -71,6 +71,8 @@ namespace UnityEngine
             UnityEngine.Time.Reset();
             HasQuit = false;
             OpenedURLs.Clear();
+            GUITexts.Clear();
+            guiClick = null;
             Errors.Clear();
             DeviceId = "device-0001";
             pendingScene = asyncScene = null;
@@ -89,6 +91,22 @@ namespace UnityEngine
         }
 
         public static void Post(Action action) { posted.Add(action); }
+
+        // Immediate-mode GUI (OnGUI): the texts of the buttons and boxes drawn in the last frame, and a click
+        // on the button with the given text, delivered during the next frame's OnGUI pass.
+        public static List<string> GUITexts { get; } = new List<string>();
+
+        static string guiClick;
+
+        public static void ClickGUI(string text) { guiClick = text; }
+
+        internal static bool GUIButton(string text)
+        {
+            GUITexts.Add(text);
+            if (guiClick == null || guiClick != text) return false;
+            guiClick = null;
+            return true;
+        }
 
         public static void PressKey(KeyCode key) { keysNext.Add(key); }
 
@@ -142,6 +160,10 @@ namespace UnityEngine
             if (FrameUpdate != null) Safe(FrameUpdate, "FrameUpdate");
             foreach (MonoBehaviour mb in all)
                 if (mb.running && mb.started && !mb.IsDead) Send(mb, "LateUpdate");
+            GUITexts.Clear();
+            foreach (MonoBehaviour mb in all)
+                if (mb.running && mb.started && !mb.IsDead) Send(mb, "OnGUI");
+            guiClick = null;
             while (toDestroy.Count > 0)
             {
                 Object[] list = toDestroy.ToArray();

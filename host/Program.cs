@@ -1,0 +1,31 @@
+// The start: `dotnet run --project host [-- --save <folder>] [--new]`. Reads the player's actions from standard
+// input, one per line (see GameHost.Help), and prints what they show.
+using System;
+using System.IO;
+
+namespace Host
+{
+    static class Program
+    {
+        static int Main(string[] args)
+        {
+            string save = Path.Combine(AppContext.BaseDirectory, "save");
+            for (int i = 0; i < args.Length; i++)
+            {
+                if (args[i] == "--save" && i + 1 < args.Length) save = args[++i];
+                else if (args[i] == "--new" && Directory.Exists(save)) Directory.Delete(save, true);
+            }
+            GameHost game = new GameHost(save);
+            game.Start();
+            Console.WriteLine(GameHost.Help);
+            string line;
+            while (!game.HasQuit && (line = Console.ReadLine()) != null)
+            {
+                string output = game.Do(line);
+                if (output.Length > 0) Console.Write(output.EndsWith("\n") ? output : output + "\n");
+            }
+            if (!game.HasQuit) game.Quit();
+            return 0;
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+using Xunit;
+
+public class BootTests
+{
+    [Fact]
+    public void LoaderBringsUpGameSceneAtStageOneWithoutErrors()
+    {
+        using (Game game = new Game(skipTutorial: false))
+        {
+            Assert.NotNull(GameController.Instance);
+            Assert.True(MainLoaderSplash.instance == null, "the loader splash is gone");
+            Assert.Equal("1/20", game.Label("enemyInStage"));
+            Assert.Contains("SkipTutorial", game.Screen);
+            Assert.Empty(EngineHost.Errors);
+        }
+    }
+}
