@@ -18,7 +18,7 @@ namespace Host
     public class SceneWiring
     {
         // Game types of which a scene holds many: each reference to one gets its own object.
-        static readonly HashSet<string> Widgets = new HashSet<string>
+        public static readonly HashSet<string> Widgets = new HashSet<string>
         {
             "LocalizedLabel", "TMProLocalizedLabel", "TMLocalizedLabel", "TextManager", "BigNumberAnimator", "AudioFade",
             "BlockRaycaster", "CarBonusView", "StarterPackBonusView", "StarterPackPerkBonusView", "FriendElement",
@@ -28,7 +28,7 @@ namespace Host
         };
 
         // Components that sit on the same object as another one and are found there by its editor Reset().
-        static readonly Dictionary<string, Type[]> Siblings = new Dictionary<string, Type[]>
+        public static readonly Dictionary<string, Type[]> Siblings = new Dictionary<string, Type[]>
         {
             { "LocalizedLabel", new[] { typeof(Text) } },
             { "TMProLocalizedLabel", new[] { typeof(TextMeshPro) } },
