@@ -34,18 +34,12 @@ namespace Host
             PlayFabServerStandIn.Load(serverFile);
             EngineHost.PrefsPath = System.IO.Path.Combine(saveDir, "prefs.json");
             EngineHost.LoadPrefs();
-            // A second run in one process (the tests) starts like a new process: the one object the
-            // game makes in a static constructor is made again.
-            if (!MIVEFEN.AssetBundles.StaticCoroutineAnchor.instance)
-            {
-                MIVEFEN.AssetBundles.StaticCoroutineAnchor.instance = MIVEFEN.AssetBundles.AssetBundleHelper.SpawnScriptInstance<MIVEFEN.AssetBundles.StaticCoroutineAnchor>(null);
-                UnityEngine.Object.DontDestroyOnLoad(MIVEFEN.AssetBundles.StaticCoroutineAnchor.instance.gameObject);
-            }
             Scenes.Register();
         }
 
-        // Unity starts the first scene of the build: the loader, which loads GameScene.
-        public void Start(float seconds = 3f)
+        // Unity starts the first scene of the build: the loader, which loads GameScene and logs in (the game's first
+        // try comes before the PlayFab plug-in has started, so its own retry logs in 5 s later).
+        public void Start(float seconds = 6f)
         {
             SceneManager.LoadScene(Scenes.Loader);
             EngineHost.RunSeconds(seconds);

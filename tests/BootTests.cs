@@ -6,6 +6,7 @@ public class BootTests
     [Fact]
     public void LoaderBringsUpGameSceneAtStageOneWithoutErrors()
     {
+        if (Isolated.Fork(this)) return;
         using (Game game = new Game(skipTutorial: false))
         {
             Assert.NotNull(GameController.Instance);
