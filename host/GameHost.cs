@@ -53,7 +53,9 @@ namespace Host
             }
             catch (Exception e)
             {
+                // As Unity's event system does, an exception in a handler is logged and the game goes on.
                 Console.Error.WriteLine(e);
+                EngineHost.Errors.Add(e.ToString());
                 return "error: " + e.Message;
             }
         }
@@ -122,7 +124,7 @@ namespace Host
             if (go != null)
             {
                 Button button = go.GetComponent<Button>();
-                if (!button.interactable) return name + " can't be pressed now";
+                if (!Pressable(button)) return name + " can't be pressed now";
                 button.onClick.Invoke();
             }
             else if (EngineHost.GUITexts.Contains(name)) EngineHost.ClickGUI(name);
@@ -175,6 +177,28 @@ namespace Host
             return null;
         }
 
+        // As Unity's event system decides: the button is interactable, its image takes raycasts, no canvas group
+        // above it blocks them or turns interaction off, and the raycaster of its canvas is on.
+        static bool Pressable(Button button)
+        {
+            if (!button.interactable) return false;
+            Image image = button.GetComponent<Image>();
+            if (image != null && !image.raycastTarget) return false;
+            bool raycaster = false;
+            for (Transform t = button.transform; t != null; t = t.parent)
+            {
+                CanvasGroup group = t.GetComponent<CanvasGroup>();
+                if (group != null && (!group.interactable || !group.blocksRaycasts)) return false;
+                GraphicRaycaster caster = t.GetComponent<GraphicRaycaster>();
+                if (!raycaster && caster != null)
+                {
+                    if (!caster.enabled) return false;
+                    raycaster = true;
+                }
+            }
+            return true;
+        }
+
         // Active, and not inside a canvas group faded out to nothing.
         static bool Visible(GameObject go)
         {
@@ -209,7 +233,8 @@ namespace Host
 
         static bool PathEndsWith(GameObject go, string name)
         {
-            return go.name == name || PathOf(go).EndsWith("/" + name, StringComparison.Ordinal);
+            string path = PathOf(go);
+            return go.name == name || path == name || path.EndsWith("/" + name, StringComparison.Ordinal);
         }
     }
 }

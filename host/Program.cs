@@ -1,5 +1,6 @@
-// The start: `dotnet run --project host [-- --save <folder>] [--new]`. Reads the player's actions from standard
-// input, one per line (see GameHost.Help), and prints what they show.
+// The start: `dotnet run --project host [-- --save <folder>] [--new] [--device <id>]`. Reads the player's actions
+// from standard input, one per line (see GameHost.Help), and prints what they show. --device starts the game as
+// another device (its id, as the sign-in and the server see it).
 using System;
 using System.IO;
 
@@ -10,12 +11,15 @@ namespace Host
         static int Main(string[] args)
         {
             string save = Path.Combine(AppContext.BaseDirectory, "save");
+            string device = null;
             for (int i = 0; i < args.Length; i++)
             {
                 if (args[i] == "--save" && i + 1 < args.Length) save = args[++i];
                 else if (args[i] == "--new" && Directory.Exists(save)) Directory.Delete(save, true);
+                else if (args[i] == "--device" && i + 1 < args.Length) device = args[++i];
             }
             GameHost game = new GameHost(save);
+            if (device != null) UnityEngine.EngineHost.DeviceId = device;
             game.Start();
             Console.WriteLine(GameHost.Help);
             string line;

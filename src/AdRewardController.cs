@@ -253,7 +253,7 @@ public class AdRewardController
     }
     private void CardPackReward(int amount)
     {
-        GameController.Instance.RotateCarsds((BoxType)amount, false);
+        GameController.Instance.RotateCarsds((BoxType)amount, true);
     }
 
     private void CashMultiplierReward()

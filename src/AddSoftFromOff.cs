@@ -111,8 +111,8 @@ public class AddSoftFromOff
     /// </summary>
     public static string GetOfflineSoftAfterSecounds(float secounds)
     {
-        OpponentController opponentController = OpponentsController.Instance.opponents[0];
-        Opponent opponent = opponentController.opponent;
+        // Between two opponents none is on the road; the saved current one is quoted then.
+        Opponent opponent = OpponentsController.Instance.opponents.Count > 0 ? OpponentsController.Instance.opponents[0].opponent : StagesManager.LoadCurrentOpponent();
         if (opponent.type == OpponentType.Boss)
         {
             opponent = StagesManager.GetLastDefeatedOpponent();

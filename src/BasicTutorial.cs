@@ -331,5 +331,10 @@ public class BasicTutorial: TutorialClass
             yield return new WaitForSeconds(1f);
             t++;
         }
+        // No nitro panel counts the taps in this game, so the nitro lesson follows after 20 seconds.
+        if (TutorialController.GetStep() == TutorialStep.BeatFirstOpponent)
+        {
+            TutorialController.ChangeStep(TutorialType.Basic);
+        }
     }
 }

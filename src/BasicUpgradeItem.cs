@@ -250,7 +250,7 @@ public class BasicUpgradeItem : MonoBehaviour, IGuiControl
         {
             basicUpgradeParameterToBuy = _basicUpgradeParameterToBuy;
 
-            return true;
+            return softAmount >= _basicUpgradeParameterToBuy.totalCost - basicUpgradeParameter.totalCost;
         }
         return true;
     }
@@ -413,7 +413,7 @@ public class BasicUpgradeItem : MonoBehaviour, IGuiControl
         var hasUpgradeSkill = BasicUpgradeSkillsManager.HasUpgradeSkills(basicUpgradeParameter.basicUpgradeType);
         if (milestoneLevel > BasicUpgradeParametersManager.GetUpgradeLv(basicUpgradeType) || !hasUpgradeSkill)
         {
-            var upgradePrice = basicUpgradeParameterToBuy.totalCost + basicUpgradeParameter.totalCost;
+            var upgradePrice = basicUpgradeParameterToBuy.totalCost - basicUpgradeParameter.totalCost;
             upgradePrice = upgradePrice * (1 - ascendCostBonus - cardCostBonus);
 
             milestoneButtonState = null;

@@ -233,7 +233,7 @@ public class BasicUpgradeParametersManager : BasicUpgradeParametersDataControlle
         if (PlayerAmountController.Instance.SoftAmount >= costToTakeOnUpgrade)
         {
             PlayerAmountController.Instance.forceUpdate = true;
-            PlayerAmountController.Instance.SoftAmount += costToTakeOnUpgrade.FloorRoundedValue();
+            PlayerAmountController.Instance.SoftAmount -= costToTakeOnUpgrade.FloorRoundedValue();
 
             TournamentManager.SubmitTournamentValue(costToTakeOnUpgrade.FloorRoundedValue(), TournamentManager.softKey, TournamentManager.SubmitType.Add);
             // The stored level becomes the parameter's lv, which may be several steps above the

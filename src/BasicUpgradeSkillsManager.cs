@@ -194,7 +194,7 @@ public class BasicUpgradeSkillsManager
         if (sum <= PlayerAmountController.Instance.SoftAmount)
         {
             PlayerAmountController.Instance.forceUpdate = true;
-            PlayerAmountController.Instance.SoftAmount += sum.FloorRoundedValue();
+            PlayerAmountController.Instance.SoftAmount -= sum.FloorRoundedValue();
 
             TournamentManager.SubmitTournamentValue(sum.FloorRoundedValue(), TournamentManager.softKey, TournamentManager.SubmitType.Add);
 

@@ -81,6 +81,9 @@ public class BuyBoxPopup : MonoBehaviour, IClose
 
     public void BuyBox()
     {
+        // The popup closes whatever the type, even when no box was started; it closes first so
+        // that the yes/no popup opened below is the top of the back queue.
+        Close();
         switch (boxType)
         {
             case BoxType.Iron:
@@ -98,7 +101,5 @@ public class BuyBoxPopup : MonoBehaviour, IClose
             default:
                 break;
         }
-        // The popup closes whatever the type, even when no box was started.
-        Close();
     }
 }

@@ -153,6 +153,7 @@ public class FacebookConflictPopup : MonoBehaviour
     public void Cancel()
     {
         SocialMedia.LogoutFacebook();
+        PlayfabManager.Instance.CustomId = string.Empty;
         Close();
     }
 

@@ -1197,9 +1197,9 @@ public class GameController : MonoBehaviour
 
 	void OnApplicationQuit()
 	{
-		AddSoftFromOff.SaveOpponentInfo();
 		if (OpponentsController.Instance.opponents.Count > 0)
 		{
+			AddSoftFromOff.SaveOpponentInfo();
 			StagesManager.SaveOpponentProgress(OpponentsController.Instance.opponents[0].opponent, OpponentsController.Instance.opponents[0].progress);
 		}
 

@@ -158,8 +158,6 @@ public class InfoPopupController : MonoBehaviour, IClose
     {
         sellPopup.SetInfo(AscendManager.GetAscendSellPrice(), AscendManager.GetAscendAllCosts(ascend.ascendBase.upgradeid));
         sellPopup.Show();
-        // The handler is added on every ShowInfo call, so showing the popup several times can make
-        // one Yes press sell more than once.
         sellPopup.yesButtonAction += Sell;
     }
 
@@ -186,6 +184,7 @@ public class InfoPopupController : MonoBehaviour, IClose
             ascendController.RemoveAscendTeamMemberItem(ascend.ascendBase.upgradeid);
             AscendManager.SellAscend((AscendType)ascend.ascendBase.upgradeid);
 
+            sellPopup.Close();
             Close();
         }
         else

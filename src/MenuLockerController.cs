@@ -15,8 +15,12 @@ public class MenuLockerController : MonoBehaviour
 
     public event Action<int> UnlockAction;
 
-    public bool GetLockerState(int menuIndex)
+    /// <summary>
+    /// The tab buttons ask with a MenuPanelEnum value, whose order has ascend before skills.
+    /// </summary>
+    public bool GetLockerState(int menuPanel)
     {
+        int menuIndex = menuPanel == (int)MenuPanelEnum.AscendUpgrades ? 2 : menuPanel == (int)MenuPanelEnum.SkillsMenu ? 1 : menuPanel;
         bool state;
         return locked.TryGetValue(menuIndex, out state) && state;
     }

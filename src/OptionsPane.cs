@@ -121,6 +121,7 @@ public class OptionsPane : MonoBehaviour, IClose, IGuiControl
         }
         else
         {
+            PlayfabManager.Instance.CustomId = string.Empty;
             GUIController.instance.failPopup.Show(LocalizationManager.GetText("login_toFacebook_fail"), "OK", OnFacebookClose);
         }
         SetFacebookButton();

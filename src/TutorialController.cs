@@ -19,11 +19,6 @@ public static class TutorialController
     const int practiceTaps = 10;
 
     /// <summary>
-    /// Opponents to beat at BeatMoreOpponents before the upgrade tutorial starts.
-    /// </summary>
-    const int moreOpponents = 2;
-
-    /// <summary>
     /// Seconds after the main chain ends before the nickname popup shows.
     /// </summary>
     const float nicknameDelay = 30f;
@@ -53,7 +48,6 @@ public static class TutorialController
 
     static TutorialStep step;
     static int tapsAtPracticeStart;
-    static int moreOpponentsTarget;
 
     public static event Action<TutorialType> MakeStep;
 
@@ -133,7 +127,7 @@ public static class TutorialController
             }
             else if (type == TutorialType.Upgrade)
             {
-                Begin(TutorialType.Skills, TutorialStep.UnlockSkillPopup);
+                Begin(TutorialType.Skills, TutorialStep.StartSkill);
             }
             else if (type == TutorialType.Skills)
             {
@@ -147,8 +141,9 @@ public static class TutorialController
         else
         {
             step++;
-            // The nickname is asked later through nicknameStart, so its step is passed over.
-            if (step == TutorialStep.Nickname)
+            // The nickname is asked later through nicknameStart, and CardsAlbum has no screen (the
+            // album opens at OpenAlbum), so their steps are passed over.
+            if (step == TutorialStep.Nickname || step == TutorialStep.CardsAlbum)
             {
                 step++;
             }
@@ -162,10 +157,6 @@ public static class TutorialController
         else if (step == TutorialStep.BeatFirstOpponent)
         {
             nitroTaps = 0;
-        }
-        else if (step == TutorialStep.BeatMoreOpponents)
-        {
-            moreOpponentsTarget = PlayerDataController.DefeatedOpponents + moreOpponents;
         }
 
         if (MakeStep != null)
@@ -315,14 +306,20 @@ public static class TutorialController
     }
 
     /// <summary>
-    /// Cash comes in for each beaten opponent; at BeatMoreOpponents enough of them start the upgrade
-    /// tutorial.
+    /// Cash comes in for each beaten opponent. The upgrade and skill tutorials buy the first part's
+    /// next level and the first skill with the player's cash, so each goes on from its waiting step
+    /// (BeatMoreOpponents, StartSkill) once that is affordable.
     /// </summary>
     static void CheckMoreOpponents()
     {
-        if (step == TutorialStep.BeatMoreOpponents && PlayerDataController.DefeatedOpponents >= moreOpponentsTarget)
+        BasicUpgradeItem firstPart = BasicUpgradeItemsController.instance.GetBasicUpgradeItem(0);
+        if (step == TutorialStep.BeatMoreOpponents && PlayerAmountController.Instance.SoftAmount >= firstPart.basicUpgradeParameterToBuy.totalCost - firstPart.basicUpgradeParameter.totalCost)
         {
             ChangeStep(TutorialType.Basic);
+        }
+        else if (step == TutorialStep.StartSkill && SkillsManager.CanUpgradeSkillBySoft(0))
+        {
+            ChangeStep(TutorialType.Skills);
         }
     }
 }

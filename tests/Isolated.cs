@@ -17,7 +17,7 @@ public static class Isolated
         try
         {
             Type type = context.LoadFromAssemblyPath(typeof(Isolated).Assembly.Location).GetType(test.GetType().FullName);
-            type.GetMethod(method).Invoke(Activator.CreateInstance(type), arguments);
+            type.GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(Activator.CreateInstance(type), arguments);
         }
         catch (TargetInvocationException e)
         {

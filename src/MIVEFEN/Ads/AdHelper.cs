@@ -181,10 +181,9 @@ namespace MIVEFEN.Ads
         {
             get
             {
-                // Stored as "a,b,c," with a trailing comma, so the split yields an empty last
-                // entry that is left as 0; e.g. "3,5," gives [3,5,0]. A non-numeric entry makes
-                // Int32.Parse throw.
-                string[] arrVersion = PlayerPrefs.GetString("appVersionNoAds").Split(',');
+                // Stored as "a,b,c," with a trailing comma; empty entries are dropped, so "3,5,"
+                // gives [3,5]. A non-numeric entry makes Int32.Parse throw.
+                string[] arrVersion = PlayerPrefs.GetString("appVersionNoAds").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
                 appVersionNoAds = new int[arrVersion.Length];
 
                 for (var k = 0; k < arrVersion.Length; k++)

@@ -31,6 +31,7 @@ namespace MIVEFEN.PlayFabPhotonPlugin
 
         static bool canSend = true;
         static bool initialized = false;
+        static bool sendAnswered = false;
 
         public static bool LoadPrefsOnStart
         {
@@ -353,10 +354,19 @@ namespace MIVEFEN.PlayFabPhotonPlugin
             for (int i = 0; i < keysToRemove.Count; i++)
                 removedKeys.Add(keysToRemove[i]);
 
+            sendAnswered = false;
             Send();
             yield return new WaitForSeconds(requestTimeout);
 
             canStartCoroutine = true;
+
+            // Only a send still unanswered after requestTimeout is queued again; an answered one is settled
+            // (SendSuccess queues again the values changed since).
+            if (sendAnswered)
+            {
+                playerPrefsToSend.Clear();
+                removedKeys.Clear();
+            }
 
             foreach (var kvp in playerPrefsToSend)
                 if (!keysToSend.Contains(kvp.Key))
@@ -444,6 +454,7 @@ namespace MIVEFEN.PlayFabPhotonPlugin
                     var SendResult = (BoolResult)data[3];
 
                     Log("Player Pref was send: " + MIVEFEN.LitJson.JsonMapper.ToJson(sendData));
+                    sendAnswered = true;
 
                     foreach (var item in sendData)
                         if (item.Value != Get(item.Key))
