@@ -100,9 +100,10 @@ namespace Host
             }
         }
 
+        // The player quits (or the game did: Application.Quit); the server keeps its accounts for the next start.
         public void Quit()
         {
-            EngineHost.Quit();
+            if (!EngineHost.HasQuit) EngineHost.Quit();
             PlayFabServerStandIn.Save(serverFile);
         }
 
@@ -135,11 +136,13 @@ namespace Host
 
         string Set(string name, string value)
         {
-            GameObject go = Find(name, g => g.GetComponent<Slider>() != null || g.GetComponent<OnScreenKeyboardField>() != null);
+            GameObject go = Find(name, g => g.GetComponent<Slider>() != null || g.GetComponent<InputField>() != null || g.GetComponent<OnScreenKeyboardField>() != null);
             if (go == null) return "no field " + name + " on screen";
             Slider slider = go.GetComponent<Slider>();
+            InputField field = go.GetComponent<InputField>();
             OnScreenKeyboardField keyboard = go.GetComponent<OnScreenKeyboardField>();
             if (slider != null) slider.value = float.Parse(value, CultureInfo.InvariantCulture);
+            else if (field != null) field.text = value;
             else
             {
                 keyboard.text = value;

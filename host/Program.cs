@@ -28,7 +28,7 @@ namespace Host
                 string output = game.Do(line);
                 if (output.Length > 0) Console.Write(output.EndsWith("\n") ? output : output + "\n");
             }
-            if (!game.HasQuit) game.Quit();
+            game.Quit();
             return 0;
         }
     }

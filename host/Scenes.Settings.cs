@@ -49,7 +49,9 @@ namespace Host
             w.Button(rater2, "RateAction").transform.SetParent(main, false);
             w.Button(rater2, "FeedbackAction").transform.SetParent(main, false);
             w.Button(rater2, "Rater2Close", "Close").transform.SetParent(main, false);
-            GroupOf(rater2, "feedbackInputField").transform.SetParent(feedback, false);
+            GameObject input = GroupOf(rater2, "feedbackInputField");
+            input.transform.SetParent(feedback, false);
+            input.GetComponent<InputField>().onValueChanged.AddPersistentListener(rater2, "FeedbackChanged");
             GameObject submit = GroupOf(rater2, "submitFeedbackButton");
             submit.transform.SetParent(feedback, false);
             w.Add<Button>(submit).onClick.AddPersistentListener(rater2, "FeedbackSubmitAction");

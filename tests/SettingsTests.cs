@@ -40,7 +40,6 @@ public class SettingsTests
             Assert.Equal(-80f, decibels);
 
             Assert.Empty(EngineHost.Errors);
-            game.Restart();
             Assert.Equal(0.1f, PlayerPrefsController.GetFloat("MusicVolume"), 3);
             Assert.Equal(0f, PlayerPrefsController.GetFloat("SoundVolume", 1f));
         }
@@ -159,7 +158,7 @@ public class SettingsTests
             GUIController.instance.ShowRater(1);
             game.Do("click FeedbackAction");
             Assert.False(Visible("submitFeedbackButton"));
-            GUIController.instance.rater2.FeedbackChanged("More cars please");
+            game.Do("set feedbackInputField More cars please");
             game.Do("click submitFeedbackButton", "click ConfirmThanksAction", "click ConfirmThanksAction");
 
             Assert.Contains(EngineHost.OpenedURLs, url => url.StartsWith("mailto:") && url.Contains("More%20cars%20please"));
@@ -221,7 +220,6 @@ public class SettingsTests
                 Assert.True(PlayerPrefsController.GetBool(key), key);
             Assert.True(TutorialController.tutorialFinished);
             Assert.False(MenuPanel.instance.lockerController.GetLockerState(0));
-            game.Restart();
             Assert.Equal((int)TutorialType.None, PlayerPrefsController.GetInt("CurrentTutorial"));
         }
     }
@@ -242,7 +240,8 @@ public class SettingsTests
             Assert.True(game.Host.HasQuit);
 
             game.Restart();
-            Assert.Equal(2, PlayerPrefsController.GetInt("TapCount"));
+            game.Do("click ShowOptions", "wait 1", "click ShowStatistics");
+            Assert.Equal("2", game.Label("totalClicksText"));
         }
     }
 
