@@ -28,12 +28,6 @@ namespace Host
 
             w.Button(gui.buyBoxPopup, "BuyBox");
             w.Button(gui.buyBoxPopup, "BuyBoxClose", "Close");
-            if (game.yesNoPopup.GetComponentInChildren<Button>(true) == null)
-            {
-                w.Button(game.yesNoPopup, "YesButtonAction");
-                w.Button(game.yesNoPopup, "No", "Close");
-            }
-
             CardBoxController box = game.boxController;
             w.Add<Button>(box.actionButton).onClick.AddPersistentListener(box, "MakeActionOnBox");
             w.Add<Button>(box.skipButton).onClick.AddPersistentListener(box, "ForceDestroyBox");

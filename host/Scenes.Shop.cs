@@ -57,11 +57,6 @@ namespace Host
             garage.garageTitle.localizationId = game.garageLevelText.localizationId = "garage_title";
             garage.garageBonusInfo.localizationId = "garage_bonus_info";
             garage.blueprintButtonController.blueprintsText.localizationId = "garage_blueprints";
-            if (game.yesNoPopup.GetComponentInChildren<Button>(true) == null)
-            {
-                w.Button(game.yesNoPopup, "YesButtonAction");
-                w.Button(game.yesNoPopup, "No", "Close");
-            }
         }
     }
 }

@@ -59,6 +59,10 @@ namespace Host
             w.Root<PerkNotificationController>("PerkNotification");
             w.Root<BonusCashAds>("CashMultiplier");
 
+            // The confirmation popup many jobs share.
+            w.Button(game.yesNoPopup, "YesButtonAction");
+            w.Button(game.yesNoPopup, "No", "Close");
+
             BasicTutorial basic = UnityEngine.Object.FindObjectOfType<BasicTutorial>();
             w.Button(basic, "SkipTutorial", "CloseSkipTutorialPopup", true).transform.SetParent(basic.skipTutorialPopup.transform, false);
             w.Button(basic, "PlayTutorial", "CloseSkipTutorialPopup", false).transform.SetParent(basic.skipTutorialPopup.transform, false);
