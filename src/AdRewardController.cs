@@ -286,6 +286,7 @@ public class AdRewardController
                 time = PlayfabManager.Instance.ServerTime.AddHours(24);
             PlayerPrefsController.SetString(bonuCash, time.ToString());
         }
+        GameController.Instance.CashMultiplerItem.GetComponent<BonusCashAds>().UpdateTimer();
     }
 
 }

@@ -89,6 +89,7 @@ public class AscendTutorial : TutorialClass
                 break;
             case TutorialStep.Finish:
                 GUIController.instance.CloseAllWindows();
+                MenuPanel.instance.SetLockers();
                 break;
             default:
                 break;

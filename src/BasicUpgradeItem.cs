@@ -250,7 +250,7 @@ public class BasicUpgradeItem : MonoBehaviour, IGuiControl
         {
             basicUpgradeParameterToBuy = _basicUpgradeParameterToBuy;
 
-            return softAmount >= _basicUpgradeParameterToBuy.totalCost - basicUpgradeParameter.totalCost;
+            return softAmount >= (_basicUpgradeParameterToBuy.totalCost - basicUpgradeParameter.totalCost) * (1 - AscendManager.GetAscendBonus(AscendType.LessUpgradeCost) + cardCostBonus);
         }
         return true;
     }
@@ -406,7 +406,7 @@ public class BasicUpgradeItem : MonoBehaviour, IGuiControl
         // milestone effect.
         OnShow();
 
-        var ascendCostBonus = AscendManager.GetAscendCostBonus();
+        var ascendCostBonus = AscendManager.GetAscendBonus(AscendType.LessUpgradeCost);
         var cardCostBonus = this.cardCostBonus;
 
         var milestoneLevel = BasicUpgradeSkillsManager.GetReqLevel(basicUpgradeParameter.basicUpgradeType);
@@ -414,7 +414,7 @@ public class BasicUpgradeItem : MonoBehaviour, IGuiControl
         if (milestoneLevel > BasicUpgradeParametersManager.GetUpgradeLv(basicUpgradeType) || !hasUpgradeSkill)
         {
             var upgradePrice = basicUpgradeParameterToBuy.totalCost - basicUpgradeParameter.totalCost;
-            upgradePrice = upgradePrice * (1 - ascendCostBonus - cardCostBonus);
+            upgradePrice = upgradePrice * (1 - ascendCostBonus + cardCostBonus);
 
             milestoneButtonState = null;
 

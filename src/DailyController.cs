@@ -60,6 +60,7 @@ public class DailyController : MonoBehaviour, IClose
                 GUIController.instance.WillShowFullScreenWindow();
                 Refresh();
                 gameObject.SetActive(true);
+                SetDaily();
                 GUIController.instance.AddToBackQueue(gameObject);
                 GameController.Instance.AddFullScreenWindow();
                 ProgressBarController.instance.BlockAnimation = true;

@@ -1269,7 +1269,7 @@ public class GameController : MonoBehaviour
         }
 
 		StagesManager.SetStageNumber(newValue);
-		InitStage(StagesManager.LoadCurrentStage());
+		InitStage(GameManager.currentStage = StagesManager.LoadCurrentStage());
 	}
 
     public void DebugResetSkillCooldowns()

@@ -58,13 +58,18 @@ public class MenusTests
         if (Isolated.Fork(this)) return;
         using (Game game = new Game())
         {
-            Soft = new BigNumber(1000);
+            // A rare steering-wheel card takes 1% off its price: the cash is enough for both levels.
+            Soft = new BigNumber(29.95);
+            CardManager.Instance.AddCard(CardType.Rare, 0);
+            CardManager.Instance.Refresh(true);
             game.Do("click BasicUpgradesButton", "wait 1");
             Assert.Equal("20", Price(0));
-            Assert.Equal("10", Price(1));
+            Assert.Equal("9.9", Price(1));
 
-            game.Do("click BuyUpgrade#1", "wait 0.5", "click BuyUpgrade#2", "wait 0.5");
-            Assert.Equal(new BigNumber(970), Soft);
+            game.Do("click BuyUpgrade#1", "wait 0.5");
+            Assert.Equal(SpriteHolder.instance.greenButtonSprite, Row(1).buyButton.image.sprite);
+            game.Do("click BuyUpgrade#2", "wait 0.5");
+            Assert.Equal(0.05, (double)Soft, 3);
             Assert.Equal(2, BasicUpgradeParametersManager.GetUpgradeLv(BasicUpgradeType.Tap));
             Assert.EndsWith(">1</color>", Row(1).levelText.text.text);
             Assert.Equal("PR 1", game.Label("gearScoreText"));

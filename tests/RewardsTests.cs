@@ -50,6 +50,12 @@ public class RewardsTests
             Assert.Equal("50", Soft);
             Assert.Empty(EngineHost.Errors);
 
+            // The day turns while the game runs: the window heads with day 2's reward.
+            PlayerPrefsController.SetString("LastDailyTime", PlayfabManager.Instance.ServerTime.AddDays(-2).ToString());
+            GUIController.instance.ShowDaily(true);
+            Assert.Equal("10 diamonds", game.Label("dailyText"));
+            Play(game, "click CollectDaily", "wait 1");
+
             // Nor on the next start.
             game.Restart();
             Assert.DoesNotContain("dailyButton", game.Screen);
@@ -75,6 +81,13 @@ public class RewardsTests
             Assert.False(GUIController.instance.adPopup.gameObject.activeSelf);
             Assert.Equal(1, PlayerPrefsController.GetInt("RewardedAdCount", 0));
             Assert.Empty(EngineHost.Errors);
+
+            // A video that wins the x2 cash starts its timer at once.
+            Play(game, "click ShowAdPopup");
+            AdRewardController.Instance.currentReward = AdRewardController.Instance.CashMutiplerReward();
+            Play(game, "click ShowAd", "wait 0.1");
+            Assert.StartsWith("x2 cash: 01:59:", game.Label("timeLeft"));
+            Assert.True(GameController.Instance.BonuCashIsActive);
         }
     }
 

@@ -145,6 +145,10 @@ public class SettingsTests
             game.Do("click CloseThanksPopup");
             Assert.False(Visible("CloseThanksPopup"));
             Assert.True(PlayerPrefsController.GetBool("ShowRater"));
+            // The answered window has left the back queue: back asks to exit and counts no skip.
+            game.Do("back");
+            Assert.True(Visible("QuitGame"));
+            Assert.Equal(1, PlayerPrefs.GetInt("apprater_skips"));
         }
     }
 
@@ -200,6 +204,8 @@ public class SettingsTests
             playUntil(() => PlayerPrefsController.GetBool("CardTutorialFinish"), "click actionButton");
             game.Do("wait 1", "click DebugNextLeague", "wait 1");
             playUntil(() => PlayerPrefsController.GetBool("AscendTutorialFinish"), "wait 1");
+            game.Do("click AscendUpgradesButton", "wait 1");
+            Assert.Equal(MenuPanelEnum.AscendUpgrades, MenuPanel.instance.menuPanelEnum);
 
             // The cars tutorial runs only for car 12, so with the first car it ends where it starts.
             Assert.Equal(new[] { TutorialType.Basic, TutorialType.Upgrade, TutorialType.Skills, TutorialType.Cars, TutorialType.BossLose,
@@ -279,6 +285,8 @@ public class SettingsTests
             game.Do("click DebugNextLeague", "wait 1", "click DebugNextStage", "wait 1", "click DebugDefeatOpponent");
             Assert.Equal(52, StagesDataController.LoadCurrentStageNumber());
             Assert.Equal(1, PlayerDataController.DefeatedOpponents);
+            WinStage(game);
+            Assert.Equal(53, StagesDataController.LoadCurrentStageNumber());
 
             game.Do("click DebugResetPlayerPrefs");
             Assert.False(PlayerPrefsController.GetBool("UpgradeTutorialFinish"));

@@ -38,15 +38,14 @@ namespace MIVEFEN
 
             gameObject.SetActive(false);
             GameController.Instance.removeBlurOnWindow();
+            GUIController.instance.RemoveFromBakcQueue();
         }
 
         /// <summary>
-        /// Dismissing counts as option 0, and only this path removes the window from the back
-        /// queue.
+        /// Dismissing counts as option 0.
         /// </summary>
         public void Close() {
             RateOption(0);
-            GUIController.instance.RemoveFromBakcQueue();
         }
     }
 }
