@@ -7,6 +7,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Text;
+using Facebook.Unity;
 using MIVEFEN.Localization;
 using PlayFab;
 using TMPro;
@@ -47,9 +48,10 @@ namespace Host
 
         public string Do(string line)
         {
+            int urls = EngineHost.OpenedURLs.Count, requests = StandInFacebook.Requests.Count;
             try
             {
-                return Run(line);
+                return Handed(Run(line), urls, requests);
             }
             catch (Exception e)
             {
@@ -58,6 +60,15 @@ namespace Host
                 EngineHost.Errors.Add(e.ToString());
                 return "error: " + e.Message;
             }
+        }
+
+        // What the line handed to the phone, after its answer: a line per URL opened and per Facebook request.
+        static string Handed(string output, int urls, int requests)
+        {
+            List<string> handed = EngineHost.OpenedURLs.Skip(urls).Select(url => "opens " + url).ToList();
+            handed.AddRange(StandInFacebook.Requests.Skip(requests).Select(r => "Facebook request: " + r.title + ": " + r.message));
+            if (handed.Count == 0) return output;
+            return output + (output.Length == 0 || output.EndsWith("\n") ? "" : "\n") + string.Join("\n", handed) + "\n";
         }
 
         string Run(string line)

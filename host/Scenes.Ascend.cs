@@ -21,7 +21,7 @@ namespace Host
             GUIController gui = Object.FindObjectOfType<GUIController>();
             MenuPanel menu = Object.FindObjectOfType<MenuPanel>();
             SkillItemsController skills = menu.skillsMenu.GetComponent<SkillItemsController>();
-            w.Button(skills, "AscendReset", false).transform.SetParent(skills.ascendButton.transform, false);
+            w.Button(skills, "AscendReset", false).transform.SetParent(skills.ascendButton.fadeGroup.transform, false);
 
             // The pane shows the reward and opens the confirmation; confirming (or the share popup) ascends.
             AscendPaneController pane = gui.ascendPane;

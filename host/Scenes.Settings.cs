@@ -86,6 +86,7 @@ namespace Host
             w.Button(game, "DebugPreviousStage", "DebugAddStage", -1);
             w.Button(game, "DebugNextLeague", "DebugAddStage", 50);
             w.Button(game, "DebugResetSkillCooldowns");
+            w.Button(Object.FindObjectOfType<BonusCashAds>(), "ResetMultiplerTime");
         }
 
         // The object the window's field of that name holds.

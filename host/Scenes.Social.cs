@@ -1,6 +1,6 @@
-// GameScene's online side: the tournament button and popup (switched off in the code), the friends leaderboard,
-// the Google and Facebook sign-in buttons of the options pane, the account and save conflict popups, the wrong
-// session popup, the nickname popups and the fail popup's button.
+// GameScene's online side: the tournament button and popup (switched off in the code), the friends leaderboard
+// and its invite, the Google and Facebook sign-in buttons of the options pane, the account and save conflict
+// popups, the wrong session popup, the nickname popups and the fail popup's button.
 using MIVEFEN;
 using MIVEFEN.Localization;
 using UnityEngine;
@@ -37,6 +37,7 @@ namespace Host
 
             w.Button(gui, "ShowLeaderboards");
             w.Button(gui.leaderbords, "LeaderboardsClose", "Close");
+            w.Button(gui.leaderbords, "InviteFriends");
 
             OptionsPane options = gui.optionsPane;
             options.googleButtonText.transform.SetParent(w.Button(options, "LoginToGoogle").transform, false);
@@ -54,6 +55,8 @@ namespace Host
             w.Button(gui.wrongSessionTicketPopup, "Continue");
             w.Button(gui.failPopup, "FailClose", "Close");
 
+            // The nickname popup's Facebook button fills in the Facebook name.
+            PutUnder(w.Button(game.tutorialGUI, "LoginFacebook"), game.tutorialGUI.nicknamePopup);
             // After the name is accepted, a tap on the accept popup ends the nickname step.
             PutUnder(w.Button(game.tutorialGUI, "EndNicknameTutorial"), game.tutorialGUI.acceptPopup);
         }

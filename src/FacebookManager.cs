@@ -46,12 +46,21 @@ public static class FacebookManager
         if (FB.IsLoggedIn)
         {
             userID = AccessToken.CurrentAccessToken.UserId;
+            FB.API("/me?fields=name", HttpMethod.GET, NameCallback);
             SocialMedia.SetLogged(true);
         }
         else
         {
             SocialMedia.SetLogged(false);
         }
+    }
+
+    /// <summary>
+    /// The logged-in player's name, for the nickname popup, the account-link popup and the leaderboard.
+    /// </summary>
+    private static void NameCallback(IGraphResult result)
+    {
+        SocialMedia.FacebookName = (string)result.ResultDictionary["name"];
     }
 
     public static void ShowFacebookRequestDialog(string message, string title, string data)

@@ -27,6 +27,11 @@ public class LeaderboardsController : MonoBehaviour, IClose
         GUIController.instance.RemoveFromBakcQueue();
     }
 
+    public void InviteFriends()
+    {
+        SocialMedia.InviteFacebookFriends();
+    }
+
     private void Refresh()
     {
         for (int i = 0; i < rows.Count; i++)

@@ -55,7 +55,7 @@ public class AscendTests
             GameController.Instance.DebugAddStage(49);
             game.Do("click SkillsMenuButton");
             Assert.Equal("Ascend unlocks after stage 50", game.Label("ascendButton/infoText"));
-            Assert.False(SkillItemsController.instance.ascendButton.fadeGroup.interactable);
+            Assert.Equal("AscendReset can't be pressed now", game.Do("click AscendReset"));
             GameController.Instance.DebugAddStage(1);
             game.Do("click SkillsMenuButton", "click SkillsMenuButton");
             Assert.True(SkillItemsController.instance.ascendButton.fadeGroup.interactable);

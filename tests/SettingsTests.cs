@@ -96,8 +96,8 @@ public class SettingsTests
             Assert.Equal("1", game.Label("driversBeatenText"));
             Assert.Equal("League 1", game.Label("GPName"));
 
-            game.Do("click StatisticsClose", "click ShowHelp", "click OpenURL");
-            Assert.Contains("https://studio.example/privacy", EngineHost.OpenedURLs);
+            game.Do("click StatisticsClose", "click ShowHelp");
+            Assert.Equal("opens https://studio.example/privacy\n", game.Do("click OpenURL"));
             game.Do("back");
             Assert.False(Visible("HelpClose"));
             Assert.True(Visible("ShowHelp"));
@@ -274,6 +274,9 @@ public class SettingsTests
         if (Isolated.Fork(this)) return;
         using (Game game = new Game())
         {
+            game.Do("click CashVideo", "wait 1", "click Success", "wait 1", "click ResetMultiplerTime");
+            Assert.Equal("Videos left today: 12", game.Label("adsLeft"));
+            Assert.False(GameController.Instance.BonuCashIsActive);
             game.Do("click DebugPreviousStage", "wait 1");
             Assert.Equal(1, StagesDataController.LoadCurrentStageNumber());
             game.Do("click DebugNextLeague", "wait 1", "click DebugNextStage", "wait 1", "click DebugDefeatOpponent");

@@ -130,6 +130,7 @@ public class SocialTests
             Assert.Equal("League 1, Tournament 1", game.Label("playerElement/score"));
             Assert.Equal("1", game.Label("content/friendPrefab(Clone)/number"));
             Assert.Null(game.Label("friendPrefab(Clone)/number#2"));
+            Assert.Equal("Facebook request: Invite friends: Come and race me!\n", game.Do("click InviteFriends"));
             game.Do("click LeaderboardsClose");
             Assert.DoesNotContain("playerElement", game.Screen);
             Assert.Empty(EngineHost.Errors);
@@ -179,6 +180,8 @@ public class SocialTests
             Assert.Equal("token-fbdevice-0001", Account().Links["Facebook"]);
             Assert.Equal("Logged in", game.Label("LoginToFacebook/facebookButtonText"));
             Assert.Equal(1f, Time.timeScale);
+            game.Do("click ShowLeaderboards");
+            Assert.Equal("Facebook device-0001", game.Label("playerElement/friendName"));
             Assert.Empty(EngineHost.Errors);
         }
     }
@@ -216,6 +219,7 @@ public class SocialTests
         GameHost host = Start(save, "device-0001", "click SkipTutorial", "wait 5", "click ShowOptions", "wait 1", "click LoginToFacebook", "wait 5");
         Assert.Equal("0000000000000002", PlayFabAuthentication.PlayFabId);
         Assert.Equal("Progress: <color=white>League 1, Tournament 1</color>", Label("progressDescriptionLabel3"));
+        Assert.Equal("\"Facebook device-0001's\" Facebook account already has a saved game.", Label("mainDescriptionLabel"));
         Assert.Equal(0f, Time.timeScale);
 
         // Cancel logs out of Facebook; the next login meets the same conflict.
@@ -329,11 +333,14 @@ public class SocialTests
             game.Do("click FailClose", "wait 2");
             Assert.Equal(before, game.Label("screenKeyboard/label"));
 
-            game.Do("set screenKeyboard Ann", "click CloseNicknamePopup", "wait 2", "click AcceptNickname", "wait 2");
-            Assert.Equal("Your name is Ann. Ready?", game.Label("acceptText"));
+            // The popup's Facebook button logs in and fills in the Facebook name.
+            game.Do("click LoginFacebook", "wait 2");
+            Assert.Equal("Facebook device-0001", game.Label("screenKeyboard/label"));
+            game.Do("click CloseNicknamePopup", "wait 2", "click AcceptNickname", "wait 2");
+            Assert.Equal("Your name is Facebook device-0001. Ready?", game.Label("acceptText"));
             game.Do("click EndNicknameTutorial", "wait 3");
-            Assert.Equal("Ann", game.Label("nicknameText"));
-            Assert.Equal("Ann", Account().DisplayName);
+            Assert.Equal("Facebook device-0001", game.Label("nicknameText"));
+            Assert.Equal("Facebook device-0001", Account().DisplayName);
             Assert.Equal(1f, Time.timeScale);
             Assert.Empty(EngineHost.Errors);
         }

@@ -1,7 +1,9 @@
 // Stand-in for the Facebook SDK's Facebook.Unity.FB: Init calls back on a later frame; a login
 // succeeds on a later frame for one local player whose user id and token come from
-// SystemInfo.deviceUniqueIdentifier, unless a test has set StandInFacebook.NextLoginCancelled; an app
-// request sends nothing and answers cancelled (no friend can be picked here).
+// SystemInfo.deviceUniqueIdentifier, unless a test has set StandInFacebook.NextLoginCancelled; a graph
+// query (API) answers on a later frame with that player's id and name ("Facebook <device id>"), whatever it
+// asks; an app request is kept in StandInFacebook.Requests (title and message), sends nothing and answers
+// cancelled (no friend can be picked here).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -12,6 +14,11 @@ namespace Facebook.Unity
     public delegate void HideUnityDelegate(bool isUnityShown);
 
     public delegate void FacebookDelegate<T>(T result) where T : IResult;
+
+    public enum HttpMethod
+    {
+        GET,
+    }
 
     public static class FB
     {
@@ -62,15 +69,24 @@ namespace Facebook.Unity
             AccessToken.CurrentAccessToken = null;
         }
 
+        public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback = null, IDictionary<string, string> formData = null)
+        {
+            string id = SystemInfo.deviceUniqueIdentifier;
+            EngineHost.Post(() => callback?.Invoke(new StandInResult { ResultDictionary = new Dictionary<string, object> { { "id", "fb" + id }, { "name", "Facebook " + id } } }));
+        }
+
         public static void AppRequest(string message, IEnumerable<string> to = null, IEnumerable<object> filters = null, IEnumerable<string> excludeIds = null, int? maxRecipients = null, string data = "", string title = "", FacebookDelegate<IAppRequestResult> callback = null)
         {
+            StandInFacebook.Requests.Add((title, message));
             EngineHost.Post(() => callback?.Invoke(new StandInResult { Cancelled = true, RawResult = "{\"cancelled\":true}" }));
         }
     }
 
-    /// <summary>Stand-in only: a switch a test sets so that the next login answers cancelled.</summary>
+    /// <summary>Stand-in only: a switch a test sets so that the next login answers cancelled, and the app requests made.</summary>
     public static class StandInFacebook
     {
         public static bool NextLoginCancelled;
+
+        public static readonly List<(string title, string message)> Requests = new List<(string title, string message)>();
     }
 }

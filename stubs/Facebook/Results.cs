@@ -1,5 +1,7 @@
 // Stand-in for the Facebook SDK's Facebook.Unity result interfaces (IResult, ILoginResult,
-// IAppRequestResult) and one class that answers them for the FB stand-in.
+// IAppRequestResult, IGraphResult) and one class that answers them for the FB stand-in.
+using System.Collections.Generic;
+
 namespace Facebook.Unity
 {
     public interface IResult
@@ -9,6 +11,8 @@ namespace Facebook.Unity
         string Error { get; }
 
         string RawResult { get; }
+
+        IDictionary<string, object> ResultDictionary { get; }
     }
 
     public interface ILoginResult : IResult
@@ -20,13 +24,19 @@ namespace Facebook.Unity
     {
     }
 
-    internal class StandInResult : ILoginResult, IAppRequestResult
+    public interface IGraphResult : IResult
+    {
+    }
+
+    internal class StandInResult : ILoginResult, IAppRequestResult, IGraphResult
     {
         public bool Cancelled { get; set; }
 
         public string Error { get; set; }
 
         public string RawResult { get; set; }
+
+        public IDictionary<string, object> ResultDictionary { get; set; }
 
         public AccessToken AccessToken { get; set; }
     }
