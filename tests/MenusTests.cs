@@ -23,6 +23,12 @@ public class MenusTests
         return text.Substring(text.LastIndexOf('>') + 1);
     }
 
+    // A "m:ss" timer in seconds.
+    static double Seconds(string timer)
+    {
+        return System.TimeSpan.Parse("0:" + timer).TotalSeconds;
+    }
+
     [Fact]
     public void TabsOpenUnlessLockedAndCloseMenuClosesThem()
     {
@@ -214,6 +220,14 @@ public class MenusTests
             Assert.False(SkillsManager.GetSkillActive(SkillID.Skill_1));
             Assert.Equal(1, PlayerDataController.SkillUsedCount);
             Assert.Empty(EngineHost.Errors);
+
+            // The next start's server clock goes on from the quit's by the real time between; the cooldown reads it
+            // on the return to the app (until the login answers, the game reads the device's clock).
+            game.Do("wait 120");
+            string left = GameController.Instance.skills[0].timeText.text;
+            game.Restart();
+            game.Do("pause", "resume");
+            Assert.InRange(Seconds(game.Label("Skill_1/timeText")), Seconds(left) - 60, Seconds(left) - 5);
         }
     }
 }

@@ -21,14 +21,10 @@ public class RaceTests
         BasicUpgradeParametersManager.BuyUpgrade(BasicUpgradeParametersManager.GetBasicUpgradeParameterByLv(BasicUpgradeType.SteeringWheel, level));
     }
 
-    // Leaves the app for that many seconds: the leaving time the game saved is moved back, as being away does.
+    // Leaves the app for that many seconds.
     static void Away(Game game, int seconds)
     {
-        game.Do("pause");
-        string[] saved = PlayerPrefsController.GetString("ApplicationOffData").Split('|');
-        saved[0] = DateTime.Parse(saved[0]).AddSeconds(-seconds).ToString();
-        PlayerPrefsController.SetString("ApplicationOffData", string.Join("|", saved));
-        game.Do("resume");
+        game.Do("pause", "wait " + seconds, "resume");
     }
 
     static double Soft { get { return PlayerAmountController.Instance.SoftAmount.GetValue(); } }
@@ -130,9 +126,12 @@ public class RaceTests
             Away(game, 590);
             Assert.DoesNotContain("adOffPopup", game.Screen);
 
-            Away(game, 3600);
-            Assert.Equal("+1.8K", game.Label("rewardText/localize"));
+            string opponent = game.Label("enemyInStage");
             double soft = Soft;
+            Away(game, 3600);   // no race runs while away
+            Assert.Equal(opponent, game.Label("enemyInStage"));
+            Assert.Equal(soft, Soft);
+            Assert.Equal("+1.8K", game.Label("rewardText/localize"));
             game.Do("click Collect");
             Assert.Equal(soft + 1800, Soft);
             Assert.DoesNotContain("adOffPopup", game.Screen);

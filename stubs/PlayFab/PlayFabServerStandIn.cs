@@ -4,6 +4,8 @@
 // data, display names, links and virtual currency are stored and answered as set; so are the cloud
 // scripts that keep only the caller's own session ticket and player prefs. Other cloud scripts and
 // receipt validation, which only the real server's own scripts could answer, fail with an error.
+// Its clock runs with the game's simulated real time (UnityEngine.Time.realtimeSinceStartup) and is saved
+// with its state: the next start goes on from the saved time plus the wall-clock time since, never back.
 // Reset/Load/Save/SetTitleData/GetAccount are stand-in-only hooks for the host and tests.
 using System;
 using System.Collections.Generic;
@@ -38,6 +40,9 @@ namespace PlayFab
         {
             public List<Account> Accounts { get; set; } = new List<Account>();
             public Dictionary<string, string> TitleData { get; set; } = new Dictionary<string, string>();
+            /// <summary>The server's time when the state was saved, and the wall clock's then.</summary>
+            public DateTime Clock { get; set; }
+            public DateTime SavedAt { get; set; }
         }
 
         internal class ServerError : Exception
@@ -50,11 +55,14 @@ namespace PlayFab
         private static State state = new State();
         private static Account session;
         private static int tickets;
+        /// <summary>The server's time when the game's clock read 0.</summary>
+        private static DateTime start = DateTime.UtcNow;
 
         public static void Reset()
         {
             state = new State();
             session = null;
+            start = DateTime.UtcNow;
         }
 
         /// <summary>Loads the whole server state saved by Save; a missing file leaves a fresh server.</summary>
@@ -64,11 +72,14 @@ namespace PlayFab
             if (File.Exists(path))
             {
                 state = StandInJson.Deserialize<State>(File.ReadAllText(path));
+                start = state.Clock + TimeSpan.FromTicks(Math.Max(0, (DateTime.UtcNow - state.SavedAt).Ticks));
             }
         }
 
         public static void Save(string path)
         {
+            state.Clock = Now();
+            state.SavedAt = DateTime.UtcNow;
             File.WriteAllText(path, StandInJson.Serialize(state));
         }
 
@@ -196,7 +207,12 @@ namespace PlayFab
         internal static DateTime Time()
         {
             Session();
-            return DateTime.UtcNow;
+            return Now();
+        }
+
+        private static DateTime Now()
+        {
+            return start.AddSeconds(UnityEngine.Time.realtimeSinceStartup);
         }
 
         internal static Dictionary<string, string> TitleData(List<string> keys)

@@ -1,7 +1,8 @@
 // Stand-in only (no Unity API): what the host program uses to play Unity's part. It holds the world (live
 // GameObjects, behaviours, coroutines, Invokes), steps frames on the simulated clock, loads the scenes the host
-// registered and sends the MonoBehaviour messages. Exceptions from game scripts are caught per call, written to
-// Console.Error and kept in Errors, as Unity's console does.
+// registered and sends the MonoBehaviour messages. While the application is paused (in the background) no frame
+// runs: a step only moves the real time on (Time.realtimeSinceStartup). Exceptions from game scripts are caught
+// per call, written to Console.Error and kept in Errors, as Unity's console does.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -39,6 +40,7 @@ namespace UnityEngine
         static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
         static string pendingScene, asyncScene;
         static AsyncOperation asyncLoad;
+        static bool paused;
 
         public static bool HasQuit { get; private set; }
 
@@ -77,6 +79,7 @@ namespace UnityEngine
             DeviceId = "device-0001";
             pendingScene = asyncScene = null;
             asyncLoad = null;
+            paused = false;
         }
 
         public static void RegisterScene(string name, Action setup) { scenes[name] = setup; }
@@ -116,7 +119,9 @@ namespace UnityEngine
 
         public static void Step(int frames = 1)
         {
-            for (int i = 0; i < frames; i++) Frame();
+            for (int i = 0; i < frames; i++)
+                if (paused) UnityEngine.Time.s_realtime += FrameTime;
+                else Frame();
         }
 
         static void Frame()
@@ -193,6 +198,7 @@ namespace UnityEngine
 
         public static void Pause(bool paused)
         {
+            EngineHost.paused = paused;
             foreach (MonoBehaviour mb in behaviours.ToArray())
                 if (mb.awoken && !mb.IsDead && mb.gameObject.activeInHierarchy) Send(mb, "OnApplicationPause", paused);
         }

@@ -1,5 +1,6 @@
 // Stand-in for Unity's UnityEngine.Time: reads the simulated clock that EngineHost.Step advances by a fixed frame
-// length (EngineHost.FrameTime, unscaled) times timeScale. Nothing reads the wall clock.
+// length (EngineHost.FrameTime, unscaled) times timeScale; while the application is paused only the real time
+// (realtimeSinceStartup, unscaledTime) moves on. Nothing reads the wall clock.
 namespace UnityEngine
 {
     public static class Time
