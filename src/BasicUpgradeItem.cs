@@ -250,7 +250,7 @@ public class BasicUpgradeItem : MonoBehaviour, IGuiControl
         {
             basicUpgradeParameterToBuy = _basicUpgradeParameterToBuy;
 
-            return softAmount >= (_basicUpgradeParameterToBuy.totalCost - basicUpgradeParameter.totalCost) * (1 - AscendManager.GetAscendBonus(AscendType.LessUpgradeCost) + cardCostBonus);
+            return softAmount >= (_basicUpgradeParameterToBuy.totalCost - basicUpgradeParameter.totalCost) * BasicUpgradeParametersManager.GetUpgradeDiscount(basicUpgradeParameter.basicUpgradeType);
         }
         return true;
     }
@@ -406,15 +406,12 @@ public class BasicUpgradeItem : MonoBehaviour, IGuiControl
         // milestone effect.
         OnShow();
 
-        var ascendCostBonus = AscendManager.GetAscendBonus(AscendType.LessUpgradeCost);
-        var cardCostBonus = this.cardCostBonus;
-
         var milestoneLevel = BasicUpgradeSkillsManager.GetReqLevel(basicUpgradeParameter.basicUpgradeType);
         var hasUpgradeSkill = BasicUpgradeSkillsManager.HasUpgradeSkills(basicUpgradeParameter.basicUpgradeType);
         if (milestoneLevel > BasicUpgradeParametersManager.GetUpgradeLv(basicUpgradeType) || !hasUpgradeSkill)
         {
             var upgradePrice = basicUpgradeParameterToBuy.totalCost - basicUpgradeParameter.totalCost;
-            upgradePrice = upgradePrice * (1 - ascendCostBonus + cardCostBonus);
+            upgradePrice = upgradePrice * BasicUpgradeParametersManager.GetUpgradeDiscount(basicUpgradeParameter.basicUpgradeType);
 
             milestoneButtonState = null;
 

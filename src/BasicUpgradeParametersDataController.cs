@@ -220,6 +220,14 @@ public class BasicUpgradeParametersManager : BasicUpgradeParametersDataControlle
     }
 
     /// <summary>
+    /// The price factor of a part's levels: the ascend LessUpgradeCost bonus off, the rare card bonus on.
+    /// </summary>
+    public static float GetUpgradeDiscount(BasicUpgradeType basicUpgradeType)
+    {
+        return 1 - AscendManager.GetAscendBonus(AscendType.LessUpgradeCost) + CardManager.Instance.GetBonus(CardType.Rare, (int)basicUpgradeType);
+    }
+
+    /// <summary>
     /// The charge is the target level's total cost minus the current level's total cost, times the
     /// discount, e.g. (500 - 300) * 0.9 = 180.
     /// </summary>
@@ -228,7 +236,7 @@ public class BasicUpgradeParametersManager : BasicUpgradeParametersDataControlle
         int lv = GetUpgradeLv(basicUpgradeParameter.basicUpgradeType);
         BigNumber costAtCurrentItemTypeUpgradeLevel = GetBasicUpgradeParameterByLv(basicUpgradeParameter.basicUpgradeType, lv).totalCost;
         BigNumber costToTakeOnUpgrade = (basicUpgradeParameter.totalCost - costAtCurrentItemTypeUpgradeLevel);
-        float discount = 1 - AscendManager.GetAscendBonus(AscendType.LessUpgradeCost) + CardManager.Instance.GetBonus(CardType.Rare, (int)basicUpgradeParameter.basicUpgradeType);
+        float discount = GetUpgradeDiscount(basicUpgradeParameter.basicUpgradeType);
         costToTakeOnUpgrade = costToTakeOnUpgrade * discount;
         if (PlayerAmountController.Instance.SoftAmount >= costToTakeOnUpgrade)
         {
