@@ -22,7 +22,7 @@ namespace Host
     {
         public const string Help = "commands: tap [n] | click <name>[#k] | set <name> <value> | wait <seconds> | screen | back | pause | resume | quit";
 
-        readonly string serverFile;
+        readonly string serverFile, facebookFile;
 
         public GameHost(string saveDir)
         {
@@ -35,6 +35,8 @@ namespace Host
             PlayFabServerStandIn.Load(serverFile);
             EngineHost.PrefsPath = System.IO.Path.Combine(saveDir, "prefs.json");
             EngineHost.LoadPrefs();
+            facebookFile = System.IO.Path.Combine(saveDir, "facebook.txt");
+            StandInFacebook.Load(facebookFile);
             Scenes.Register();
         }
 
@@ -111,11 +113,13 @@ namespace Host
             }
         }
 
-        // The player quits (or the game did: Application.Quit); the server keeps its accounts for the next start.
+        // The player quits (or the game did: Application.Quit); the server keeps its accounts and the phone its Facebook
+        // login for the next start.
         public void Quit()
         {
             if (!EngineHost.HasQuit) EngineHost.Quit();
             PlayFabServerStandIn.Save(serverFile);
+            StandInFacebook.Save(facebookFile);
         }
 
         public bool HasQuit { get { return EngineHost.HasQuit; } }

@@ -12,12 +12,14 @@ namespace Host
         {
             string save = Path.Combine(AppContext.BaseDirectory, "save");
             string device = null;
+            bool fresh = false;
             for (int i = 0; i < args.Length; i++)
             {
                 if (args[i] == "--save" && i + 1 < args.Length) save = args[++i];
-                else if (args[i] == "--new" && Directory.Exists(save)) Directory.Delete(save, true);
+                else if (args[i] == "--new") fresh = true;
                 else if (args[i] == "--device" && i + 1 < args.Length) device = args[++i];
             }
+            if (fresh && Directory.Exists(save)) Directory.Delete(save, true);
             GameHost game = new GameHost(save);
             if (device != null) UnityEngine.EngineHost.DeviceId = device;
             game.Start();

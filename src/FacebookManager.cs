@@ -29,6 +29,7 @@ public static class FacebookManager
         if (FB.IsLoggedIn)
         {
             userID = AccessToken.CurrentAccessToken.UserId;
+            FB.API("/me?fields=name", HttpMethod.GET, NameCallback);
         }
         SocialMedia.CheckLogged();
     }

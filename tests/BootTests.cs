@@ -16,4 +16,16 @@ public class BootTests
             Assert.Empty(EngineHost.Errors);
         }
     }
+
+    // --new clears the save folder that the whole line names, also when it comes before --save: a new game starts.
+    [Fact]
+    public void NewBeforeSaveStartsTheNamedFolderAfresh()
+    {
+        if (Isolated.Fork(this)) return;
+        using (Game game = new Game())
+        {
+            game.Restart("--new");
+            Assert.Contains("SkipTutorial", game.Screen);
+        }
+    }
 }

@@ -47,11 +47,12 @@ public sealed class Game : IDisposable
         return go == null ? null : GameHost.LabelText(go);
     }
 
-    // Quits (progress saved) and starts the game again on the same save, in a new process.
-    public void Restart()
+    // Quits (progress saved) and starts the game again on the same save, in a new process, with the start's options
+    // put before --save.
+    public void Restart(string options = "")
     {
         Host.Quit();
-        ProcessStartInfo start = new ProcessStartInfo("dotnet", "exec \"" + typeof(GameHost).Assembly.Location + "\" --save \"" + SaveDir + "\"")
+        ProcessStartInfo start = new ProcessStartInfo("dotnet", "exec \"" + typeof(GameHost).Assembly.Location + "\" " + options + " --save \"" + SaveDir + "\"")
         {
             RedirectStandardInput = true,
             RedirectStandardOutput = true,

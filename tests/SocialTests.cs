@@ -161,7 +161,7 @@ public class SocialTests
     }
 
     [Fact]
-    public void FacebookLinksTheAccountAfterACancelledLoginLinkedNothing()
+    public void FacebookLinksTheAccountAfterACancelledLoginLinkedNothingAndStaysLoggedIn()
     {
         if (Isolated.Fork(this)) return;
         using (Game game = new Game())
@@ -183,6 +183,13 @@ public class SocialTests
             game.Do("click ShowLeaderboards");
             Assert.Equal("Facebook device-0001", game.Label("playerElement/friendName"));
             Assert.Empty(EngineHost.Errors);
+
+            // The phone keeps the Facebook login: the next start logs in through it and reads the name again.
+            game.Restart();
+            game.Do("wait 5", "click ShowOptions");
+            Assert.Equal("Logged in", game.Label("facebookButtonText"));
+            game.Do("click OptionsClose", "click ShowLeaderboards");
+            Assert.Equal("Facebook device-0001", game.Label("playerElement/friendName"));
         }
     }
 

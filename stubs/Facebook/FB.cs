@@ -3,8 +3,10 @@
 // SystemInfo.deviceUniqueIdentifier, unless a test has set StandInFacebook.NextLoginCancelled; a graph
 // query (API) answers on a later frame with that player's id and name ("Facebook <device id>"), whatever it
 // asks; an app request is kept in StandInFacebook.Requests (title and message), sends nothing and answers
-// cancelled (no friend can be picked here).
+// cancelled (no friend can be picked here). As the SDK keeps its token on the phone, the host saves the login in the
+// save folder (StandInFacebook.Save) and loads it at the next start (Load), and Init restores it; LogOut forgets it.
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 
 namespace Facebook.Unity
@@ -33,6 +35,7 @@ namespace Facebook.Unity
         {
             EngineHost.Post(() =>
             {
+                if (StandInFacebook.KeptUserId != null) AccessToken.CurrentAccessToken = TokenOf(StandInFacebook.KeptUserId);
                 IsInitialized = true;
                 onInitComplete?.Invoke();
             });
@@ -55,10 +58,9 @@ namespace Facebook.Unity
                 }
                 else
                 {
-                    string userId = "fb" + SystemInfo.deviceUniqueIdentifier;
-                    AccessToken.CurrentAccessToken = new AccessToken { UserId = userId, TokenString = "token-" + userId };
+                    AccessToken.CurrentAccessToken = TokenOf("fb" + SystemInfo.deviceUniqueIdentifier);
                     result.AccessToken = AccessToken.CurrentAccessToken;
-                    result.RawResult = "{\"user_id\":\"" + userId + "\"}";
+                    result.RawResult = "{\"user_id\":\"" + AccessToken.CurrentAccessToken.UserId + "\"}";
                 }
                 callback?.Invoke(result);
             });
@@ -67,6 +69,12 @@ namespace Facebook.Unity
         public static void LogOut()
         {
             AccessToken.CurrentAccessToken = null;
+            StandInFacebook.KeptUserId = null;
+        }
+
+        static AccessToken TokenOf(string userId)
+        {
+            return new AccessToken { UserId = userId, TokenString = "token-" + userId };
         }
 
         public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback = null, IDictionary<string, string> formData = null)
@@ -82,10 +90,26 @@ namespace Facebook.Unity
         }
     }
 
-    /// <summary>Stand-in only: a switch a test sets so that the next login answers cancelled, and the app requests made.</summary>
+    /// <summary>Stand-in only: a switch a test sets so that the next login answers cancelled, the app requests made,
+    /// and the login kept on the phone across starts.</summary>
     public static class StandInFacebook
     {
         public static bool NextLoginCancelled;
+
+        internal static string KeptUserId;
+
+        /// <summary>Loads the login kept by Save; a missing file is a phone that is logged out.</summary>
+        public static void Load(string path)
+        {
+            KeptUserId = File.Exists(path) ? File.ReadAllText(path) : null;
+            AccessToken.CurrentAccessToken = null;
+        }
+
+        public static void Save(string path)
+        {
+            if (AccessToken.CurrentAccessToken != null) File.WriteAllText(path, AccessToken.CurrentAccessToken.UserId);
+            else if (KeptUserId == null) File.Delete(path);
+        }
 
         public static readonly List<(string title, string message)> Requests = new List<(string title, string message)>();
     }
