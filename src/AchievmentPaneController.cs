@@ -266,6 +266,7 @@ public class AchievmentPaneController : MonoBehaviour, IClose, IGuiControl
 		OnShow();
 		canvasParent.enabled = true;
 		ProgressBarController.instance.BlockAnimation = true;
+		StopCoroutine("alphaTo0");
 		group.alpha = 1;
 		group.interactable = true;
 		group.blocksRaycasts = true;
