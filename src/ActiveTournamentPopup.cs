@@ -42,6 +42,8 @@ public class ActiveTournamentPopup : TournamentPopup
 
         userList.SetActive(false);
         loadingText.SetActive(true);
+        currentPosition = -1;
+        currentReward = new Reward() { prizes = new List<Prize>() };
         Init(tournament, timeToEnd, !tournament.rewarded);
         TournamentManager.GetTournament(GetTournamentResult);
         // Once the tournament is rewarded, the finish button replaces the timer.
@@ -86,8 +88,8 @@ public class ActiveTournamentPopup : TournamentPopup
 
     /// <summary>
     /// Fills five slots: the top three, then either places 4 and 5 or the row above the player and
-    /// the player. If the player is not in the list, nothing changes and currentReward keeps its
-    /// old value.
+    /// the player. If the player is not in the list, nothing changes and currentReward stays the
+    /// empty reward set by Show.
     /// </summary>
     void UpdateWindow(List<UserLeaderboardData> userList)
     {
@@ -125,8 +127,8 @@ public class ActiveTournamentPopup : TournamentPopup
                     UpdateFriendElement(i, userList[i]);
                 }
             }
-            // Hides slots beyond the number of leaderboard entries.
-            for (int i = userList.Count; i < leaderboardPlayers.Length; i++)
+            // Shows slots with leaderboard entries and hides slots beyond them.
+            for (int i = 0; i < leaderboardPlayers.Length; i++)
             {
                 leaderboardPlayers[i].gameObject.SetActive(i < userList.Count);
             }
@@ -184,11 +186,15 @@ public class ActiveTournamentPopup : TournamentPopup
     }
 
     /// <summary>
-    /// Claims the reward for currentPosition, which is set only after the leaderboard loaded with
-    /// the player in it.
+    /// Claims the reward for currentPosition once the leaderboard has loaded. A player missing from
+    /// it claims with -1, which matches no prize.
     /// </summary>
     public void FinishTournament()
     {
+        if (loadingText.activeSelf)
+        {
+            return;
+        }
         finishTournament.SetActive(false);
         userList.SetActive(false);
         loadingText.SetActive(true);
