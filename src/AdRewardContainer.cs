@@ -97,7 +97,7 @@ public class AdRewardContainer
 
         if (!string.IsNullOrEmpty(data[2]))
         {
-            reward.amount = float.Parse(data[2]);
+            reward.amount = float.Parse(data[2], System.Globalization.CultureInfo.InvariantCulture);
         }
 
         return reward;
