@@ -125,7 +125,7 @@ public class AscendManager
         {
             // Epic card levels add to the owned level before the gold bonus is looked up. The
             // total is the sum over all owned types.
-            int epicBonus = (int)CardManager.Instance.GetBonus(CardType.Epic, (int)entry.Key);
+            int epicBonus = CardManager.Instance.GetLevel(CardType.Epic, (int)entry.Key);
             int ascendLv = entry.Value + epicBonus;
             softBonus += GetAscendUpgradeBonusSoft((int)entry.Key, ascendLv);
         }
@@ -237,7 +237,7 @@ public class AscendManager
         // Next-level cost and bonus use the raw level, without epic card levels.
         upgrade.ascendUpgradeCost = GetAscendCost(id, upgrade.upgradelv + 1);
         upgrade.currentBonus = GetAscendBonus(id);
-        upgrade.currentSoftMultiplierBonus = GetAscendBonus(id);
+        upgrade.currentSoftMultiplierBonus = GetAscendUpgradeBonusSoft(id);
         upgrade.nextBonus = GetAscendBonus(id, upgrade.upgradelv + 1);
         upgrade.nextSoftMultiplierBonus = GetAscendUpgradeBonusSoft(id, upgrade.upgradelv + 1);
         upgrade.type = (AscendType)id;
