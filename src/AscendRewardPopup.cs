@@ -92,9 +92,8 @@ public class AscendRewardPopup : MonoBehaviour, IClose
     public void GetReward()
     {
         PlayerAmountController.Instance.AscendAmount += reward;
-        // Started before Close deactivates the object, because a coroutine cannot be started on an
-        // inactive object.
-        StartCoroutine("PlayAnim");
+        // Run on the GameController, because Close deactivates this object and would stop it.
+        GameController.Instance.StartCoroutine(PlayAnim());
         Close();
 	}
 
