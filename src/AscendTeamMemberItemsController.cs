@@ -252,6 +252,7 @@ public class AscendTeamMemberItemsController : MenuObject {
 
         if(isExist) {
             ascendTeamMemberItems[index].Remove();
+            ascendTeamMemberItems[index].gameObject.SetActive(false);
             ascendTeamMemberItems.Remove(ascendTeamMemberItems[index]);
         }
         RefreshAscends();
