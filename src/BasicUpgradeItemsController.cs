@@ -297,14 +297,15 @@ public class BasicUpgradeItemsController : MenuObject
 
         var upgradeType = basicUpgradeItem.basicUpgradeType;
         var multiplierInt = (int)upgradeMultiplierEnum;
-        if (upgradeMultiplierEnum == UpgradeMultiplierEnum.max)
-        {
-            multiplierInt = MaxLevel(basicUpgradeItem);
-        }
 
         var currentLevel = BasicUpgradeParametersManager.GetUpgradeLv(upgradeType);
 
         var basicUpgradeParameter = BasicUpgradeParametersManager.GetBasicUpgradeParameterByLv(upgradeType, currentLevel);
+        if (upgradeMultiplierEnum == UpgradeMultiplierEnum.max)
+        {
+            basicUpgradeItem.UpdateBasicUpgradeItem(basicUpgradeParameter, BasicUpgradeParametersManager.GetBasicUpgradeParameterByLv(upgradeType, currentLevel + 1));
+            multiplierInt = MaxLevel(basicUpgradeItem);
+        }
         var basicUpgradeParameterToBuy = BasicUpgradeParametersManager.GetBasicUpgradeParameterByLv(upgradeType, currentLevel + multiplierInt);
 
         basicUpgradeItem.UpdateBasicUpgradeItem(basicUpgradeParameter, basicUpgradeParameterToBuy);
