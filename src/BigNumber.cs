@@ -152,7 +152,7 @@ public struct BigNumber
     internal string GetSaveFormat()
     {
         // Six decimals in scientific form, e.g. 1234567 becomes 1.234567E+006.
-        return GetValue().ToString("E6");
+        return GetValue().ToString("E6", CultureInfo.InvariantCulture);
     }
 
     /// <summary>
@@ -335,22 +335,22 @@ public struct BigNumber
 
     public static bool operator ==(BigNumber left, double right)
     {
-        return (left.FloorRoundedValue() - Math.Floor(right)) < epsilon;
+        return Math.Abs(left.FloorRoundedValue() - new BigNumber(right).FloorRoundedValue()) < epsilon;
     }
 
     public static bool operator !=(BigNumber left, double right)
     {
-        return (left.FloorRoundedValue() - Math.Floor(right)) >= epsilon;
+        return Math.Abs(left.FloorRoundedValue() - new BigNumber(right).FloorRoundedValue()) >= epsilon;
     }
 
     public static bool operator ==(double left, BigNumber right)
     {
-        return (Math.Floor(left) - right.FloorRoundedValue()) < epsilon;
+        return Math.Abs(new BigNumber(left).FloorRoundedValue() - right.FloorRoundedValue()) < epsilon;
     }
 
     public static bool operator !=(double left, BigNumber right)
     {
-        return (Math.Floor(left) - right.FloorRoundedValue()) >= epsilon;
+        return Math.Abs(new BigNumber(left).FloorRoundedValue() - right.FloorRoundedValue()) >= epsilon;
     }
 
     public override bool Equals(object o)
