@@ -28,8 +28,8 @@ public class BlueprintAnimationController : MonoBehaviour
     }
 
     /// <summary>
-    /// In a tutorial the object always stays visible; otherwise it hides only while the animation
-    /// plays behind a full-screen window.
+    /// In a tutorial the object always stays visible; otherwise it hides when the animation plays
+    /// behind a full-screen window, until the next Play.
     /// </summary>
     private void Update()
     {
@@ -40,8 +40,7 @@ public class BlueprintAnimationController : MonoBehaviour
         }
         if (blueprintAnimation.isPlaying && GameController.Instance.isFullScreenWindowOpen())
         {
-            // Once the object is inactive this Update no longer runs, so it cannot reactivate the
-            // object itself.
+            // Once the object is inactive this Update no longer runs; the next Play reactivates it.
             gameObject.SetActive(false);
         }
         else
@@ -52,6 +51,7 @@ public class BlueprintAnimationController : MonoBehaviour
 
     public void Play(bool destroy = false)
     {
+        gameObject.SetActive(true);
         blueprintAnimation.Play();
         if (destroy)
             Invoke("Destroy", 5);
