@@ -165,7 +165,7 @@ public class BonusCashAds : MonoBehaviour
         // count is kept.
         if (lastUpdateTime.Date < currentTime.Date)
         {
-            if (currentTime.Hour >= hourToReset)
+            if (currentTime.Hour >= hourToReset || lastUpdateTime.Hour < hourToReset || lastUpdateTime.Date < currentTime.Date.AddDays(-1))
             {
                 adsToWatch = 12;
             }
