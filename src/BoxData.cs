@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 [System.Serializable]
@@ -33,16 +34,16 @@ public class BoxData
     {
         collectCost = new BigNumber(fragments[2]);
         cardCount = int.Parse(fragments[3]);
-        normalChanse = float.Parse(fragments[4]);
+        normalChanse = float.Parse(fragments[4], CultureInfo.InvariantCulture);
         normalGuarenteed = int.Parse(fragments[5]);
         normalMax = int.Parse(fragments[6]);
-        rareChanse = float.Parse(fragments[7]);
+        rareChanse = float.Parse(fragments[7], CultureInfo.InvariantCulture);
         rareGuarenteed = int.Parse(fragments[8]);
         rareMax = int.Parse(fragments[9]);
-        epicChanse = float.Parse(fragments[10]);
+        epicChanse = float.Parse(fragments[10], CultureInfo.InvariantCulture);
         epicGuarenteed = int.Parse(fragments[11]);
         epicMax = int.Parse(fragments[12]);
-        legendaryChanse = float.Parse(fragments[13]);
+        legendaryChanse = float.Parse(fragments[13], CultureInfo.InvariantCulture);
         legendaryGuarenteed = int.Parse(fragments[14]);
         legendaryMax = int.Parse(fragments[15]);
     }
