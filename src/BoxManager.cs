@@ -151,17 +151,17 @@ public class BoxManager
 			{
 			case (int)CardType.Normal:
 				{
-					CardManager.Instance.AddNormalCard((BasicUpgradeType)UnityEngine.Random.Range(0, Enum.GetNames(typeof(BasicUpgradeType)).Length));
+					CardManager.Instance.AddNormalCard(GetRandomUpgradeType());
 				}
 				break;
 			case (int)CardType.Rare:
 				{
-					CardManager.Instance.AddRareCard((BasicUpgradeType)UnityEngine.Random.Range(0, Enum.GetNames(typeof(BasicUpgradeType)).Length));
+					CardManager.Instance.AddRareCard(GetRandomUpgradeType());
 				}
 				break;
 			case (int)CardType.Epic:
 				{
-					CardManager.Instance.AddEpicCard((AscendType)UnityEngine.Random.Range(0, Enum.GetNames(typeof(AscendType)).Length));
+					CardManager.Instance.AddEpicCard((AscendType)UnityEngine.Random.Range(1, Enum.GetNames(typeof(AscendType)).Length + 1));
 				}
 				break;
 			case (int)CardType.Legendary:
@@ -200,7 +200,7 @@ public class BoxManager
 		int rareCount = box.rareGuarenteed;
 		int epicCount = box.epicGuarenteed;
 		int legendaryCount = box.legendaryGuarenteed;
-		for (; i < box.cardCount; i++)
+		for (; i < box.cardCount && cards.Count < box.cardCount; i++)
 		{
 			float rand = Random.Range(0f, 1f);
 			if (rand >= legendaryChanse)
@@ -255,8 +255,7 @@ public class BoxManager
 			}
 		}
 
-		// Keeps the list at exactly cardCount. With two guaranteed cards and cardCount 5, the loop
-		// makes six cards and the last one is dropped.
+		// Keeps the list at exactly cardCount when the guaranteed cards alone exceed it.
 		if (cards.Count > box.cardCount)
 		{
 			cards.RemoveRange(box.cardCount, (cards.Count - box.cardCount));
