@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 public class CarBlueprintsController : ContentContainer
@@ -32,8 +33,8 @@ public class CarBlueprintsController : ContentContainer
             string[] line = lines[lineId].Split('\t');
 
             BlueprintData newData = new BlueprintData();
-            newData.adChance = float.Parse(line[10]);
-            newData.dailyChance = float.Parse(line[11]);
+            newData.adChance = float.Parse(line[11], CultureInfo.InvariantCulture);
+            newData.dailyChance = float.Parse(line[12], CultureInfo.InvariantCulture);
 
             data.Add(newData);
         }
