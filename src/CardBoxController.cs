@@ -257,10 +257,10 @@ public class CardBoxController : MonoBehaviour, IGuiControl
             SortCards(addedCards);
 
             // The owned total already includes this box's cards, so subtracting the stack size
-            // leaves what was owned before; a result of 1 marks the card as new.
+            // leaves what was owned before; a result of 0 marks the card as new.
             int count = CardManager.Instance.GetCardsCount(cards[cardIndex].info.type, cards[cardIndex].info.index) - cards[cardIndex].count;
             bool newCard = false;
-            if (count == 1)
+            if (count == 0)
             {
                 newCard = true;
             }
@@ -293,7 +293,7 @@ public class CardBoxController : MonoBehaviour, IGuiControl
             {
                 int count = CardManager.Instance.GetCardsCount(cards[cardIndex].info.type, cards[cardIndex].info.index) - cards[cardIndex].count;
                 bool newCard = false;
-                if (count == 1)
+                if (count == 0)
                 {
                     newCard = true;
                 }
@@ -366,6 +366,7 @@ public class CardBoxController : MonoBehaviour, IGuiControl
         StopAllCoroutines();
         menuBlockField.raycastTarget = false;
         actionButton.SetActive(false);
+        boxBlockField.SetActive(false);
         cardBox.DestroyLast(false);
         Destroy(item);
         GUIController.instance.fade.SetActive(false);
