@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -63,19 +64,19 @@ public class CardParameterContainer : ContentContainer
             CardParameterData data = new CardParameterData();
             data.normalNeeded = int.Parse(line[2]);
             data.normalCount = int.Parse(line[3]);
-            data.normalBonus = float.Parse(line[4]);
+            data.normalBonus = float.Parse(line[4], CultureInfo.InvariantCulture);
 
             data.rareNeeded = int.Parse(line[5]);
             data.rareCount = int.Parse(line[6]);
-            data.rareBonus = float.Parse(line[7]);
+            data.rareBonus = float.Parse(line[7], CultureInfo.InvariantCulture);
 
             data.epiclNeeded = int.Parse(line[8]);
             data.epicCount = int.Parse(line[9]);
-            data.epicBonus = float.Parse(line[10]);
+            data.epicBonus = float.Parse(line[10], CultureInfo.InvariantCulture);
 
             data.legendaryNeeded = int.Parse(line[11]);
             data.legendaryCount = int.Parse(line[12]);
-            data.legendaryBonus = float.Parse(line[13]);
+            data.legendaryBonus = float.Parse(line[13], CultureInfo.InvariantCulture);
 
             // The first row whose epic or legendary count is 0 fixes that rarity's max level at
             // lineId - 1. Example: a zero first seen on lineId 4 gives max level 3. Later zeros
