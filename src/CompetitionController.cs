@@ -81,6 +81,7 @@ public class CompetitionController : MonoBehaviour, IClose, IGuiControl
         RefreshList();
         // Kills any running slide so a close tween cannot fight this open tween.
         rectTransform.DOKill();
+        StopCoroutine("Hide");
         rectTransform.DOLocalMoveY(0, 0.5f);
         StartCoroutine("HideLockers");
         GameController.Instance.AddFullScreenWindow();
