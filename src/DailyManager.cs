@@ -44,7 +44,7 @@ public class DailyManager
     void SaveLastDaily()
     {
         // After day 20, the saved index resets to 0 and the loop counter advances. The in-memory
-        // lastDaily keeps 20 until it is next loaded.
+        // lastDaily keeps 20 until the reward has been granted.
         if (lastDaily > 19)
         {
             PlayerPrefsController.SetInt(lastDailyLabel, 0);
@@ -141,6 +141,9 @@ public class DailyManager
         SaveLastDailyTime();
 
         AddReward();
+
+        if (lastDaily > 19)
+            lastDaily = 0;
     }
 
     private void AddCards(int count, BoxType type)
