@@ -19,6 +19,7 @@ public class FingerMover : MonoBehaviour
     /// </summary>
     public RectTransform[] targets;
     public RectTransform popupTarget;
+    private bool popupOffsetApplied;
 
     public enum FingerTarget
     {
@@ -62,8 +63,12 @@ public class FingerMover : MonoBehaviour
         if (_target == FingerTarget.PopupClick)
         {
             target = popupTarget;
-            // Adds (100, -100) on every PopupClick call, so repeated calls keep moving the target.
-            target.anchoredPosition += new Vector2(100, -100);
+            // Adds (100, -100) on the first PopupClick call only, so repeated calls keep the same target.
+            if (!popupOffsetApplied)
+            {
+                target.anchoredPosition += new Vector2(100, -100);
+                popupOffsetApplied = true;
+            }
         }
         else
             target = targets[((int)_target)];
