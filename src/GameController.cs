@@ -1020,8 +1020,6 @@ public class GameController : MonoBehaviour
     public void InitBossBattle(Stage stageToInit)
     {
         blend.ShowBlend();
-        // Stops this component's coroutines, including the daily check started in Start.
-        StopAllCoroutines();
 
         spawnedOpponent = 0;
         Opponent boss = stageToInit.opponents[stageToInit.opponents.Count - 1];
@@ -1051,7 +1049,6 @@ public class GameController : MonoBehaviour
 	{
         Time.timeScale = 1;
         blend.ShowBlend();
-        StopAllCoroutines();
 
         maxOpponents = stageToInit.opponents.Count;
 
@@ -1119,19 +1116,17 @@ public class GameController : MonoBehaviour
         }
 
         blend.ShowBlend();
-        StopAllCoroutines();
 
         spawnedOpponent = 0;
 		// A single opponent is spawned here, matching the one-opponent limit.
 		for (int i = 0; i < 1; i++)
 		{
 
-            // A bonus opponent had its soft reward doubled on spawn; halving it here undoes that
-            // before it is respawned for farming, though an ascend multiplier other than 2 is not
-            // undone exactly.
+            // A bonus opponent had its soft reward multiplied on spawn; dividing by the same
+            // multiplier here undoes that before it is respawned for farming.
             if (opponent.bonusOpponent)
             {
-                opponent.rewardSoft /= 2;
+                opponent.rewardSoft /= AscendManager.GetAscendBonusByType(AscendType.SoftForOpponentMultiplier) != 0 ? AscendManager.GetAscendBonusByType(AscendType.SoftForOpponentMultiplier) : 2;
                 opponent.bonusOpponent = false;
             }
 
