@@ -125,7 +125,7 @@ public sealed class GeometryImage : Image
         {
             // A circle has the centre, n rim points and one spare. Full fill writes n+1 entries
             // and partial fill up to n+2. Both sizes use m_sideVertexCount as it stands when Awake
-            // runs.
+            // runs; the builders run Awake again when the draw type or count needs more.
             verts = new Vector3[m_sideVertexCount + 2];
             uvs = new Vector2[m_sideVertexCount + 2];
         }
@@ -193,6 +193,7 @@ public sealed class GeometryImage : Image
         int numPoints = sideVertexCount;
         // numPoints comes back as the vertex slots to walk in steps of two: 2n at full fill,
         // 2*ceil(fillAmount*n) otherwise.
+        if (verts == null || verts.Length < numPoints * 2 + 2) Awake();
         var vCount = RingShapeTex(ref numPoints, r, outer);
 
         //添加顶点和uv
@@ -253,6 +254,7 @@ public sealed class GeometryImage : Image
 
         int numPoints = sideVertexCount;
         // numPoints comes back as rim steps: n at full fill, ceil(fillAmount*n) otherwise.
+        if (verts == null || verts.Length < numPoints + 2) Awake();
         var vCount = CircleShapeTex(ref numPoints, r, outer);
 
         //添加顶点和uv
