@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 
 public class LeagueData
 {
@@ -44,9 +45,9 @@ public class LeagueReward :ContentContainer
 		{
 			string[] values = lines[i].Split('\t');
 			LeagueData data = new LeagueData();
-			data.amount = float.Parse(values[3]);
-			data.collectMultiplier = float.Parse(values[4]);
-			data.ascendMultiplier = float.Parse(values[5]);
+			data.amount = float.Parse(values[3], CultureInfo.InvariantCulture);
+			data.collectMultiplier = float.Parse(values[4], CultureInfo.InvariantCulture);
+			data.ascendMultiplier = float.Parse(values[5], CultureInfo.InvariantCulture);
 			leagueList.Add(data);
 		}
 	}
