@@ -53,8 +53,10 @@ public class LoaderManager : MonoBehaviour {
     IEnumerator LoadingCoroutine() {
         yield return null;
 
+        // Kept through the scene change so the loop below sees the load finish.
+        DontDestroyOnLoad(gameObject);
         AsyncOperation loading = SceneManager.LoadSceneAsync("GameScene");
-        while (loading.progress <= 1f) {
+        while (!loading.isDone) {
             Vector3 scale = loadingBar.localScale;
             // Bar width follows load progress from 0 to 1 through its x scale.
             scale.x = loading.progress;
@@ -62,6 +64,7 @@ public class LoaderManager : MonoBehaviour {
             yield return null;
         }
         AdManagerBase<AdManager>.Instance.MarkLoaderFinished();
+        Destroy(gameObject);
     }
 
     /// <summary>
