@@ -123,6 +123,7 @@ namespace MIVEFEN.Ads
         {
             AdParameters adParameters = new AdParameters
             {
+                appId = appId,
                 entryInterstitialAdUnitId = entryInterstitialAdUnitId,
                 ingameInterstitialAdUnitId = ingameInterstitialAdUnitId,
                 rewardedVideoAdUnitId = rewardedVideoAdUnitId,
