@@ -105,11 +105,12 @@ namespace MIVEFEN.Ads.Internal
             currentSubConfigLocale = string.Join(",", currentCountryGroup.countries.ToArray());
             // Get best Subconfig
 
-            currentSubConfig = GetBestSubconfig(currentCountryGroup);
-            if (currentSubConfig == null)
+            AdConfig.SubConfig bestSubConfig = GetBestSubconfig(currentCountryGroup);
+            if (bestSubConfig == null)
             {
                 return;
             }
+            currentSubConfig = bestSubConfig;
 
             if (currentSubConfig == currentCountryGroup.defaultConfig)
             {
