@@ -277,6 +277,7 @@ namespace MIVEFEN.Ads.Internal
 
 		public void DestroyBanner()
 		{
+			banner.SetVisibility(false);
 			banner.LoadSuccessEvent -= BannerLoaded;
 			banner.LoadFailEvent -= BannerLoadFail;
 			banner.ClosedEvent -= BannerHide;
