@@ -74,6 +74,8 @@ namespace MIVEFEN.AssetBundles {
 				url = other.url;
 				sizeInKB = other.sizeInKB;
 				isLocal = other.isLocal;
+				deps = other.deps;
+				tags = other.tags;
 			}
 		}
 
