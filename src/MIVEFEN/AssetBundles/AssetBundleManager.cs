@@ -116,12 +116,14 @@ namespace MIVEFEN.AssetBundles {
 			if (IsBundleInfoValid(id)) {
 				var info = config[id];
 				if (info.HasDependencies()) {
+					dependencies.Add(id);
 					foreach (string dep in info.deps) {
 						// - - - stop early to avoid deadly endless recursion / bad config files
 						if (!dependencies.Contains(dep)) {
 							GetDependenciesRecursive(dep, dependencies);
 						} // - - - if does not have dep in the dependency list
 					} // - - - loop deps
+					dependencies.Remove(id);
 				}
 				dependencies.Add(id);
 			}
@@ -154,12 +156,17 @@ namespace MIVEFEN.AssetBundles {
 					return null;
 				} // ---------- bundle already loaded
 
+				bool alreadyLoading = assetBundleInfo.isBeingDownloaded;
+				Coroutine coroutine;
 				if (onComplete == null) {
-					assetBundleInfo.loadCoroutine = StaticCoroutineAnchor.StartCoro(LoadAssetBundle(assetBundleInfo));
+					coroutine = StaticCoroutineAnchor.StartCoro(LoadAssetBundle(assetBundleInfo));
 				} else {
-					assetBundleInfo.loadCoroutine = StaticCoroutineAnchor.StartCoroWithCallback(LoadAssetBundle(assetBundleInfo), onComplete);
+					coroutine = StaticCoroutineAnchor.StartCoroWithCallback(LoadAssetBundle(assetBundleInfo), onComplete);
 				}
-				return assetBundleInfo.loadCoroutine;
+				if (!alreadyLoading) {
+					assetBundleInfo.loadCoroutine = coroutine;
+				}
+				return coroutine;
 			}
 
 			return null;
