@@ -34,7 +34,7 @@ namespace MIVEFEN
 
 		public void ForceChange()
 		{
-			targetCamera.transform.position = new Vector3(target.position.x + distance.x, targetPos.y +  distance.y, targetPos.z +  distance.z);
+			targetCamera.transform.position = new Vector3(target.position.x + distance.x, target.position.y +  distance.y, target.position.z +  distance.z);
 		}
 
 		/// <summary>
