@@ -35,9 +35,15 @@ namespace MIVEFEN {
 		#endregion
 		
 		/// <summary>
-		/// lodGroups is filled only here, and Reset runs in the editor, so at runtime it may be
-		/// null.
+		/// lodGroups is filled only here; Reset runs in the editor, and from Awake when the list
+		/// is null at runtime.
 		/// </summary>
+		private void Awake() {
+			if ( lodGroups == null ) {
+				Reset();
+			}
+		}
+		
 		private void Reset() {
 			if ( lodGroups == null ) {
 				lodGroups = new List<LODGroup>();
