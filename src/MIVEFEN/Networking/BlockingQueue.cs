@@ -16,9 +16,10 @@ namespace MIVEFEN.Networking
 		private object _lock = new object();
 
 		private AutoResetEvent _waitHandle = new AutoResetEvent(false);
-		private EventWaitHandle _shutdownHandle = new ManualResetEvent(false);
+		private EventWaitHandle _defaultShutdownHandle = new ManualResetEvent(false);
+		private EventWaitHandle _shutdownHandle;
 
-		internal BlockingQueue() { }
+		internal BlockingQueue() { _shutdownHandle = _defaultShutdownHandle; }
 
 		/// <summary>
 		/// Enqueue a message on the queue
@@ -142,6 +143,7 @@ namespace MIVEFEN.Networking
 
 		public void Close()
 		{
+			_defaultShutdownHandle.Set();
 			_waitHandle.Reset();
 			Dispose(true);
 			GC.SuppressFinalize(this);
