@@ -1973,7 +1973,6 @@ namespace MIVEFEN.PlayFabPhotonPlugin
                 if (unlinkArguments.Length == 3)
                 {
                     LinkFacebookError OnFail = (LinkFacebookError)unlinkArguments[1];
-                    if (OnFail != null)
                     {
                         // The cloud script result is read as a JSON string; a missing data
                         // dictionary becomes an empty one, so the receiver never gets null there.
@@ -1994,12 +1993,12 @@ namespace MIVEFEN.PlayFabPhotonPlugin
                         }
                         else
                         {
+                            loggedIn = false;
                             if (OnFail != null)
                             {
                                 // With no saved custom id there is no way back to the original
                                 // account, so the client is marked as logged out and the error
                                 // type is LogOut.
-                                loggedIn = false;
                                 OnFail(ErrorType.LogOut, "Custom id is epmty", null);
                             }
                         }
@@ -2018,11 +2017,11 @@ namespace MIVEFEN.PlayFabPhotonPlugin
                 {
                     LinkFacebookError OnFail = (LinkFacebookError)unlinkArguments[1];
 
+                    // The session at this point still belongs to the Facebook player, so every
+                    // failure from here on marks the client as logged out.
+                    loggedIn = false;
                     if (OnFail != null)
                     {
-                        // The session at this point still belongs to the Facebook player, so every
-                        // failure from here on marks the client as logged out.
-                        loggedIn = false;
                         OnFail(ErrorType.LogOut, "Get user data fail", null);
                     }
                 }
@@ -2049,9 +2048,9 @@ namespace MIVEFEN.PlayFabPhotonPlugin
             {
                 LinkFacebookError OnFail = (LinkFacebookError)arguments[0];
 
+                loggedIn = false;
                 if (OnFail != null)
                 {
-                    loggedIn = false;
                     OnFail(ErrorType.LogOut, "Get user data fail", null);
                 }
             }
@@ -2424,7 +2423,6 @@ namespace MIVEFEN.PlayFabPhotonPlugin
                 if (unlinkArguments.Length == 2)
                 {
                     LinkFacebookPokerError OnFail = (LinkFacebookPokerError)unlinkArguments[1];
-                    if (OnFail != null)
                     {
                         // This result is parsed with Unity's JsonUtility, not LitJson, so it has
                         // to fit the serialisable fields of FacebookUserPokerData.
@@ -2442,9 +2440,9 @@ namespace MIVEFEN.PlayFabPhotonPlugin
                         }
                         else
                         {
+                            loggedIn = false;
                             if (OnFail != null)
                             {
-                                loggedIn = false;
                                 OnFail(ErrorType.LogOut, "Custom id is epmty", null);
                             }
                         }
@@ -2463,9 +2461,9 @@ namespace MIVEFEN.PlayFabPhotonPlugin
                 {
                     LinkFacebookPokerError OnFail = (LinkFacebookPokerError)unlinkArguments[1];
 
+                    loggedIn = false;
                     if (OnFail != null)
                     {
-                        loggedIn = false;
                         OnFail(ErrorType.LogOut, "Get user data fail", null);
                     }
                 }
@@ -2487,9 +2485,9 @@ namespace MIVEFEN.PlayFabPhotonPlugin
             {
                 LinkFacebookPokerError OnFail = (LinkFacebookPokerError)arguments[0];
 
+                loggedIn = false;
                 if (OnFail != null)
                 {
-                    loggedIn = false;
                     OnFail(ErrorType.LogOut, "Get user data fail", null);
                 }
             }
