@@ -574,13 +574,17 @@ namespace MIVEFEN.PlayFabPhotonPlugin
 
             if (data != null && data.Length == 2)
             {
-                // float.TryParse uses the current culture, so a result like "12.5" may not parse
-                // under a comma-decimal locale. When parsing fails, neither OnSuccess nor OnFail
-                // is invoked and the caller gets no response.
+                // float.TryParse uses the current culture, the same one the number's ToString used.
+                // When parsing fails, OnFail is invoked so the caller always gets a response.
                 if (float.TryParse(value.ToString(), out float secs))
                 {
                     FloatResult OnSuccess = data[0] as FloatResult;
                     OnSuccess?.Invoke(secs);
+                }
+                else
+                {
+                    Error OnFail = data[1] as Error;
+                    OnFail?.Invoke(ErrorType.ServerScript, "Could not parse time value: " + value);
                 }
             }
         }
@@ -689,6 +693,11 @@ namespace MIVEFEN.PlayFabPhotonPlugin
                     FloatResult OnSuccess = data[0] as FloatResult;
                     OnSuccess?.Invoke(secs);
                 }
+                else
+                {
+                    Error OnFail = data[1] as Error;
+                    OnFail?.Invoke(ErrorType.ServerScript, "Could not parse time value: " + value);
+                }
             }
         }
 
@@ -757,8 +766,8 @@ namespace MIVEFEN.PlayFabPhotonPlugin
         }
 
         /// <summary>
-        /// Seconds until the next tournament starts. A failed float parse produces no callback at
-        /// all.
+        /// Seconds until the next tournament starts. A failed float parse is reported through
+        /// OnFail.
         /// </summary>
         public static void GetTimeToNextTournament(string tournamentID, FloatResult OnSuccess, Error OnFail)
         {
@@ -791,6 +800,11 @@ namespace MIVEFEN.PlayFabPhotonPlugin
                 {
                     FloatResult OnSuccess = data[0] as FloatResult;
                     OnSuccess?.Invoke(secs);
+                }
+                else
+                {
+                    Error OnFail = data[1] as Error;
+                    OnFail?.Invoke(ErrorType.ServerScript, "Could not parse time value: " + value);
                 }
             }
         }
