@@ -329,7 +329,8 @@ namespace MIVEFEN.PlayFabPhotonPlugin
                 if (onFail != null)
                     onFail(errorType, msg);
             }
-            PlayerPrefs.SetString(lastUserPrefName, PlayFabAuthentication.PlayFabId);
+            if (string.IsNullOrEmpty(PlayerPrefs.GetString(lastUserPrefName)))
+                PlayerPrefs.SetString(lastUserPrefName, PlayFabAuthentication.PlayFabId);
         }
 
         static void StartSendCourutine()
