@@ -381,7 +381,7 @@ namespace MIVEFEN.Rater.Controller
 				return RaterShowResult.IsNotEnabled;
 			} else if (trigger != raterTrigger) {
 				return RaterShowResult.InactiveTrigger;
-			} else if (alreadyRated ()) {
+			} else if (alreadyRated != null && alreadyRated ()) {
 				return RaterShowResult.AlreadyRated;
 			} else if (skippedTooMuchTimes != null && skippedTooMuchTimes()) {
 				return RaterShowResult.SkippedTooManyTimes;
