@@ -48,7 +48,7 @@ public class MapController : MonoBehaviour
 
     private void RefreshSkillParticles()
     {
-        bool shouldPlay = SkillsManager.GetSkillActive(SkillID.Skill_1) || SkillsManager.GetSkillActive(SkillID.Skill_1);
+        bool shouldPlay = SkillsManager.GetSkillActive(SkillID.Skill_1) || SkillsManager.GetSkillActive(SkillID.Skill_2);
         // Acts only when the wanted state differs, so repeated skill events leave a running effect
         // alone.
         if (shouldPlay != skillParticleSystem.isPlaying)
