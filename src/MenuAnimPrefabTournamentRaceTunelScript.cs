@@ -45,9 +45,10 @@ public class MenuAnimPrefabTournamentRaceTunelScript : MonoBehaviour
         }
         if (tunelPrefab)
         {
-            // Runs on every enable; copies from earlier enables are not destroyed.
+            // Runs on every enable; copies from earlier enables are destroyed first.
             for (int i = 0; i < go.Length; i++)
             {
+                if (go[i]) Destroy(go[i]);
                 go[i] = (GameObject)Instantiate(tunelPrefab, this.transform.position, this.transform.rotation, tunelHolder);
                 // Copies are placed 400 apart going back along Z, at scale 2.
                 go[i].transform.localPosition = new Vector3(0, 0, i * -400);
