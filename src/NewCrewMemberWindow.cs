@@ -34,9 +34,8 @@ public class NewCrewMemberWindow : MonoBehaviour
         maxLevel.text = MIVEFEN.Localization.LocalizationManager.GetText("ascend_popup_maxlvl") + " " + AscendManager.GetMaxLevel(ascendBase.upgradeid);
         SetDescription();
         nameLabel.text = MIVEFEN.Localization.LocalizationManager.GetText(string.Format("ascend_upgrade_title_{0}", (int)ascendBase.type));
-        // Uses ID here but (int)ascendBase.type elsewhere for the card level; both are passed to
-        // CardManager as the card index.
-        level.text = ascendBase.upgradelv + " (+" + CardManager.Instance.GetLevel(CardType.Epic, ID) + ")";
+        // Uses (int)ascendBase.type as the card index, as elsewhere for the card level.
+        level.text = ascendBase.upgradelv + " (+" + CardManager.Instance.GetLevel(CardType.Epic, (int)ascendBase.type) + ")";
         SetBonus();
         LabelBonus1Name();
     }
