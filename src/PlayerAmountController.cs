@@ -204,7 +204,7 @@ public class PlayerAmountController
     public void ResetSoftValue()
     {
         SoftAmount = GetSoftDefaultAmount().FloorRoundedValue();
-        SoftAction();
+        SoftAction?.Invoke();
     }
 
     /// <summary>
