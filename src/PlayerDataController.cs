@@ -280,6 +280,7 @@ public class PlayerDataController
         set
         {
             maxUniqueCards = value;
+            SaveMaxUniqueCards();
         }
     }
 
