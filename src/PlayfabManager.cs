@@ -171,7 +171,7 @@ public class PlayfabManager : MonoBehaviour {
         if(errorType == ErrorType.InternetNotReachable || errorType == ErrorType.UserNotLoggedIn || errorType == ErrorType.PluginNotInitialized || (errorType == ErrorType.InvalidToken && invalidTokenCount < 1)) {
             Instance.Invoke("SetDisplayName", 3f);
         } else if(errorType != ErrorType.InvalidToken){
-            PlayFabAuthentication.SetDisplayName(PlayerPrefsController.GetString("PlayerNickname", string.Empty), SetDisplayNameSuccess, SetDisplayNameFail);
+            Instance.Invoke("SetDisplayName", 3f);
         }
     }
 
@@ -557,8 +557,8 @@ public class PlayfabManager : MonoBehaviour {
     }
 
     public void OverrideFacebook(string token, Action<bool> result) {
-        PlayerPrefsManager.DisableSend();
         if (SocialMedia.Logged) {
+            PlayerPrefsManager.DisableSend();
             PlayFabAuthentication.OverrideFacebook(token, new List<string>(), OverrideFacebookSuccess, OverrideFacebookFail);
             overrideFacebookResult = result;
         }
