@@ -276,6 +276,12 @@ public class SkillBase : MonoBehaviour
             SkillsManager.ActiveSkill(skillID, this.isActive, this.canRun);
             // Stops the running cooldown and any ad run before Work starts.
             StopAllCoroutines();
+            if (adActive)
+            {
+                adActive = false;
+                SkillsManager.ActiveAdSkill(skillID, false);
+                PlayerPrefsController.SetString("Skill_adDuration_" + skillID, string.Format("{0}|0", false.ToString()));
+            }
             StartCoroutine("Work");
             if (soundController != null)
                 soundController.StartPlay();
@@ -319,6 +325,7 @@ public class SkillBase : MonoBehaviour
         {
             return;
         }
+        StopCoroutine("AdSkillWork");
         StartCoroutine("AdSkillWork");
     }
     IEnumerator AdSkillWork()
