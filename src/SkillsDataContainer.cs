@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 
 public class SkillData
 {
@@ -25,9 +26,9 @@ public class SkillData
 			// Add.
 			SkillLevelData data;
 			data.cost = new BigNumber(values[costIndex]);
-			data.bonus = float.Parse(values[bonusIndex]);
-			data.duration = float.Parse(values[durationIndex]);
-			data.cooldown = float.Parse(values[cooldownIndex]);
+			data.bonus = float.Parse(values[bonusIndex], CultureInfo.InvariantCulture);
+			data.duration = float.Parse(values[durationIndex], CultureInfo.InvariantCulture);
+			data.cooldown = float.Parse(values[cooldownIndex], CultureInfo.InvariantCulture);
 			// Only rows with a non-empty cost raise maxLevel.
 			if(!string.IsNullOrEmpty(values[costIndex]))
 			{
