@@ -87,7 +87,7 @@ public class StagesManager : StagesDataController
     public static void OpponentDefeted(Opponent opponentDefeted)
     {
         StagesDataController.SaveCurrentOpponentID(opponentDefeted.id + 1);
-        StagesDataController.SaveCurrentOpponentNumber((opponentDefeted.numberInStage + 1) % StagesDataController.opponentsInStage);
+        StagesDataController.SaveCurrentOpponentNumber((opponentDefeted.numberInStage % StagesDataController.opponentsInStage) + 1);
         StagesDataController.DeleteOpponentProgress(opponentDefeted);
     }
 
