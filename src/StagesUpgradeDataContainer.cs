@@ -224,7 +224,7 @@ public class SkillsManager
 
         if (level == 0)
         {
-            return SkillsDataContainer.Instance.GetSkillBonus(id, 1);
+            return SkillsDataContainer.Instance.GetSkillBonus(id, 0);
         }
         else if (level == 35)
         {
