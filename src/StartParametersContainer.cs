@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// Each data row gives one value from column 2. The row on line k is read at index k - 1.
@@ -35,7 +36,7 @@ public class StartParametersContainer : ContentContainer
         for(int i=1;i<lines.Length;i++)
         {
             string[] values = lines[i].Split('\t');
-            float v = float.Parse(values[2]);
+            float v = float.Parse(values[2], CultureInfo.InvariantCulture);
             startParameters.Add(v);
         }
     }
