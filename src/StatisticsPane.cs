@@ -71,14 +71,14 @@ public class StatisticsPane : MonoBehaviour, IClose {
 	{
         int currentTour;
        // Five races per tour, cycling over ten tours: race 37 gives (7 % 10) + 1 = 8.
-       currentTour= ((PlayerDataController.MaxRace / 5) % 10)+1;
+       currentTour= (((PlayerDataController.MaxRace - 1) / 5) % 10)+1;
         // Reading stats can raise the stored MaxTournament as a side effect.
         if (currentTour > PlayerDataController.MaxTournament)
             PlayerDataController.MaxTournament = currentTour;
         tournamentText.text = currentTour.ToString();
 
-	  // Race within the tour, 1 to 5: race 37 gives 3.
-	  raceText.text = ((PlayerDataController.MaxRace % 5)+1).ToString();
+	  // Race within the tour, 1 to 5: race 37 gives 2.
+	  raceText.text = (((PlayerDataController.MaxRace - 1) % 5)+1).ToString();
 
 		DateTime currTime = PlayfabManager.Instance.ServerTime;
 		TimeSpan timeSpan = currTime - PlayerDataController.GetStartTime();
