@@ -15,6 +15,7 @@ public class TournamentButtonController : MonoBehaviour {
     const string inTournamentLabel = "Countdown";
 
     TournamentButtonState state;
+    Coroutine timer;
 
     public Animator animationController;
 
@@ -58,7 +59,8 @@ public class TournamentButtonController : MonoBehaviour {
 
         // A positive time starts a countdown. Zero or less shows the fixed start label instead.
         if (time>0) {
-            StartCoroutine(Timer(time));
+            if (timer != null) StopCoroutine(timer);
+            timer = StartCoroutine(Timer(time));
         } else {
             buttonText.text = "START NOW";
         }
@@ -68,8 +70,9 @@ public class TournamentButtonController : MonoBehaviour {
         float startTime = Time.realtimeSinceStartup;
 
         // Remaining time is time minus elapsed real time. For example, 60 with 15 elapsed shows
-        // 45. Real time keeps counting while timeScale is 0.
-        while (Time.realtimeSinceStartup - startTime < time) {
+        // 45. Real time keeps counting while timeScale is 0. It ends once the player is out of the
+        // tournament, so it cannot overwrite the start label.
+        while (Time.realtimeSinceStartup - startTime < time && TournamentManager.GetButtonState() == TournamentButtonState.InTournament) {
             float currentTime = time - Time.realtimeSinceStartup + startTime;
             buttonText.text = TournamentManager.GetTimeText(currentTime);
             yield return null;
