@@ -208,6 +208,8 @@ public class TournamentManager : MonoBehaviour
     private static void GetAllTournamentsConfigurationSuccess(List<Tournament> tournamentsData)
     {
         if (GUIController.instance == null) return;
+        // The time reference is reset before any countdown, popup or notification math reads DeltaTime.
+        startTime = Time.realtimeSinceStartup;
         tournaments = tournamentsData;
         // Banned competitions are skipped. When several match, the last one in the list wins both
         // indices.
@@ -292,9 +294,12 @@ public class TournamentManager : MonoBehaviour
         {
             if (AnyTournamentActive)
             {
-                // double.Parse uses the current culture, the same one ToString used when the value
-                // was saved.
-                lastValue = double.Parse(PlayerPrefsController.GetString(lastValueKey, "0"));
+                // double.TryParse uses the current culture, the same one ToString used when the value
+                // was saved; an unreadable value falls back to the server score.
+                if (!double.TryParse(PlayerPrefsController.GetString(lastValueKey, "0"), out lastValue))
+                {
+                    lastValue = tournaments[currentTournamentIndex].value;
+                }
                 if (lastValue != tournaments[currentTournamentIndex].value)
                 {
                     tournaments[currentTournamentIndex].value = lastValue;
@@ -313,8 +318,6 @@ public class TournamentManager : MonoBehaviour
         }
         initializing = false;
 
-        // The time reference is reset before any popup or notification math reads DeltaTime.
-        startTime = Time.realtimeSinceStartup;
         if(RemoveFromTournamentData != null)
         {
             RemoveFromTournament();
@@ -347,19 +350,27 @@ public class TournamentManager : MonoBehaviour
     {
         finishedTournament = null;
         PlayerPrefsController.DeleteKey(finishedTournamentKey);
+        float loadTime = startTime;
         GetAllTournamentsConfigurationSuccess(tournaments);
+        startTime = loadTime;
     }
 
     /// <summary>
-    /// An offline or token error stops the retries. Any other error retries at once with no delay.
+    /// An offline or token error stops the retries. Any other error retries after 5 seconds.
     /// </summary>
     private static void GetAllTournamentsConfigurationFail(ErrorType errorType, string msg)
     {
         initializing = false;
         if (errorType != ErrorType.InternetNotReachable && errorType != ErrorType.InvalidToken)
         {
-            Init();
+            Instance.StartCoroutine(InitAfterTime(5));
         }
+    }
+
+    private static IEnumerator InitAfterTime(float time)
+    {
+        yield return new WaitForSeconds(time);
+        Init();
     }
 
     public static void OpenTournamentPopup()
@@ -461,7 +472,7 @@ public class TournamentManager : MonoBehaviour
         if(newIndex > -1)
         {
             int newPosition = userList[newIndex].position;
-            double newPositionValue = userList[newIndex].value;
+            double newPositionValue = userList[userIndex].value;
             for (int i = newIndex; i < userList.Count; i++)
             {
                 if(i < userIndex)
@@ -470,10 +481,10 @@ public class TournamentManager : MonoBehaviour
                     // passed entry down one place.
                     Swap(ref userList, i, userIndex);
                 }
-                if(userList[i].value > newPositionValue)
+                if(userList[i].value < newPositionValue)
                 {
                     newPositionValue = userList[i].value;
-                    newPosition = i;
+                    newPosition = userList[newIndex].position + i - newIndex;
                 }
                 UserLeaderboardData userData = userList[i];
                 userData.position = newPosition;
@@ -659,7 +670,7 @@ public class TournamentManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Failures other than a ban retry at once and without limit.
+    /// Failures other than a ban retry after 5 seconds.
     /// </summary>
     private static void CollectRewardFail(ErrorType errorType, string msg)
     {
@@ -674,6 +685,15 @@ public class TournamentManager : MonoBehaviour
             ShowRemoveFromTournamentPopup();
         }
         else
+        {
+            Instance.StartCoroutine(CollectRewardAfterTime(5));
+        }
+    }
+
+    private static IEnumerator CollectRewardAfterTime(float time)
+    {
+        yield return new WaitForSeconds(time);
+        if (RewardToCollect)
         {
             PlayFabTournament.CollectReward(tournaments[rewardToCollectIndex].name, CollectRewardSuccess, CollectRewardFail);
         }
@@ -797,7 +817,7 @@ public class TournamentManager : MonoBehaviour
             {
                 if ((AnyTournamentActive && tournaments[currentTournamentIndex].timeToEnd != null) || RewardToCollect)
                 {
-                    int tournamentIndex = AnyTournamentActive ? currentTournamentIndex : rewardToCollectIndex;
+                    int tournamentIndex = (AnyTournamentActive && tournaments[currentTournamentIndex].timeToEnd != null) ? currentTournamentIndex : rewardToCollectIndex;
                     if (!tournaments[tournamentIndex].banned)
                     {
                         // The request is saved before it is sent, so the next Init resends it if
@@ -868,18 +888,11 @@ public class TournamentManager : MonoBehaviour
     }
 
     /// <summary>
-    /// An offline or token error retries after 5 seconds; any other error retries at once.
+    /// Any error retries after 5 seconds.
     /// </summary>
     private static void RemoveFromTournamentFail(ErrorType errorType, string msg)
     {
-        if (errorType != ErrorType.InternetNotReachable && errorType != ErrorType.InvalidToken)
-        {
-            RemoveFromTournament();
-        }
-        else
-        {
-            Instance.StartCoroutine(RemoveFromTournamentAfterTime(5));
-        }
+        Instance.StartCoroutine(RemoveFromTournamentAfterTime(5));
     }
 
     private static void ShowRemoveFromTournamentPopup()
