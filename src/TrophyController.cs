@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 public class TrophyController : ContentContainer {
     static TrophyController instance;
@@ -31,10 +32,10 @@ public class TrophyController : ContentContainer {
             string[] parts = lines[i].Split('\t');
             string[] timeParts = parts[2].Split(';');
             TrophyShowData data;
-            data.sessionTime = float.Parse(parts[1]);
-            data.minTime = float.Parse(timeParts[0]);
-            data.maxTime = float.Parse(timeParts[1]);
-            data.duration = float.Parse(parts[3]);
+            data.sessionTime = float.Parse(parts[1], CultureInfo.InvariantCulture);
+            data.minTime = float.Parse(timeParts[0], CultureInfo.InvariantCulture);
+            data.maxTime = float.Parse(timeParts[1], CultureInfo.InvariantCulture);
+            data.duration = float.Parse(parts[3], CultureInfo.InvariantCulture);
             showData.Add(data);
         }
     }
