@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using CodeStage.AntiCheat.ObscuredTypes;
 using UnityEngine;
@@ -57,13 +58,13 @@ public class UnitAmount
         {
             float res;
             // The mantissa is the text before 'E'. If it does not parse, res stays 0.
-            float.TryParse(_eNotation.Split(new char[] { 'E' }, StringSplitOptions.RemoveEmptyEntries)[0], out res);
+            float.TryParse(_eNotation.Split(new char[] { 'E' }, StringSplitOptions.RemoveEmptyEntries)[0], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out res);
             eNotationAmount = res;
 
             int multiplier;
-            // Remove(0, 1) drops the sign character after 'E', so "1.23E+456" gives factor 456. If
-            // the exponent does not parse, the factor stays 0.
-            if (int.TryParse(_eNotation.Split(new char[] { 'E' }, StringSplitOptions.RemoveEmptyEntries)[1].Remove(0, 1), out multiplier))
+            // The exponent keeps its sign, so "1.23E+456" gives factor 456, and "1E-05" and
+            // GetENotation's "1E+-5" give -5. If the exponent does not parse, the factor stays 0.
+            if (int.TryParse(_eNotation.Split(new char[] { 'E' }, StringSplitOptions.RemoveEmptyEntries)[1].TrimStart('+'), out multiplier))
             {
                 eNotationMultiplyingFactor = multiplier;
             }
@@ -73,7 +74,7 @@ public class UnitAmount
             //10K
             string numberToParse = RemoveLetters(_eNotation);
             float res;
-            if (float.TryParse(numberToParse, out res))
+            if (float.TryParse(numberToParse, NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out res))
             {
                 eNotationAmount = res;
             }
@@ -233,6 +234,9 @@ public class UnitAmount
     {
         UnitAmount result = new UnitAmount(left);
         result.eNotationAmount = result.eNotationAmount / right;
+
+        result.GetENotationMultiplyingFactor();
+        result.RecalculaPrefix();
 
         return result;
     }
