@@ -57,7 +57,7 @@ public class UpgradeSkillData
             BasicUpgradeSkillData data = new BasicUpgradeSkillData();
             data.reqLevel = reqLevel;
             data.cost = new BigNumber(temp[indexForCost]);
-            data.bonus = float.Parse(temp[indexForBonus]);
+            data.bonus = float.Parse(temp[indexForBonus], System.Globalization.CultureInfo.InvariantCulture);
             switch (temp[indexForType])
             {
                 case "Performance":
