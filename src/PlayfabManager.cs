@@ -593,8 +593,8 @@ public class PlayfabManager : MonoBehaviour {
             friends.Add(GetData(PlayFabFriends.GetFriend(i)));
         }
         // The local player is ranked alongside friends. MaxRace 120 gives GP (119/50)+1 = 3 and
-        // tournament (24%10)+1 = 5.
-        friends.Add(new FacebookFriendData() { name = SocialMedia.FacebookName, maxGP = (PlayerDataController.MaxRace - 1)/50 + 1, maxTournament = (PlayerDataController.MaxRace / 5) % 10 + 1, avatar = SocialMedia.Avatar });
+        // tournament (23%10)+1 = 4.
+        friends.Add(new FacebookFriendData() { name = SocialMedia.FacebookName, maxGP = (PlayerDataController.MaxRace - 1)/50 + 1, maxTournament = ((PlayerDataController.MaxRace - 1) / 5) % 10 + 1, avatar = SocialMedia.Avatar });
         friends.Sort(FriendComparer);
         return friends;
     }
@@ -611,7 +611,7 @@ public class PlayfabManager : MonoBehaviour {
                 maxRace = data["MaxRace"];
             }
             friend.maxGP = (maxRace - 1)/50 + 1;
-            friend.maxTournament = (maxRace / 5) % 10 + 1;
+            friend.maxTournament = ((maxRace - 1) / 5) % 10 + 1;
         }
         return friend;
     }
