@@ -65,8 +65,8 @@ namespace MIVEFEN
             int league = (((maxIntValue - 1) / 50) + 1);
             score += LocalizationManager.GetText(string.Format("main_league{0}_title", league));
             score += ", ";
-            // Tournaments run 5 races each, 10 to a league: MaxRace 120 gives (24 % 10)+1 = 5.
-            int tournament = (maxIntValue / 5) % 10 + 1;
+            // Tournaments run 5 races each, 10 to a league: MaxRace 120 gives (23 % 10)+1 = 4.
+            int tournament = ((maxIntValue - 1) / 5) % 10 + 1;
             score += "Tournament ";
             score += tournament;
             score += "</color>";
@@ -86,7 +86,7 @@ namespace MIVEFEN
             int league2 = (((PlayerDataController.MaxRace - 1) / 50) + 1);
             score2 += LocalizationManager.GetText(string.Format("main_league{0}_title", league2));
             score2 += ", ";
-            int tournament2 = (PlayerDataController.MaxRace / 5) % 10 + 1;
+            int tournament2 = ((PlayerDataController.MaxRace - 1) / 5) % 10 + 1;
             score2 += "Tournament ";
             score2 += tournament2;
             score2 += "</color>";
