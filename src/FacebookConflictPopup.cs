@@ -83,7 +83,7 @@ public class FacebookConflictPopup : MonoBehaviour
         s2 += LocalizationManager.GetText(string.Format("main_league{0}_title", league));
         s2 += ", ";
         // 5 levels per tournament, 10 tournaments per league: level 57 gives (11 % 10) + 1 = 2.
-        int tournament = (level / 5) % 10 + 1;
+        int tournament = ((level - 1) / 5) % 10 + 1;
         s2 += "Tournament ";
         s2 += tournament;
         s2 += "</color>";
