@@ -211,6 +211,19 @@ public class RewardsTests
     }
 
     [Fact]
+    public void PanesReopenedRightAfterClosingStayOpen()
+    {
+        if (Isolated.Fork(this)) return;
+        using (Game game = NewGame())
+        {
+            Play(game, "click ShowAchievments", "wait 1", "click Close", "click ShowAchievments", "wait 1");
+            Assert.Contains("description: Tap 100 times", game.Screen);
+            Play(game, "click Close", "wait 1", "click ShowCompetition", "wait 1", "click Close", "click ShowCompetition", "wait 1");
+            Assert.Contains("title: League 20", game.Screen);
+        }
+    }
+
+    [Fact]
     public void CollectAllPaysEveryReachedLevelUpToTheLast()
     {
         if (Isolated.Fork(this)) return;
