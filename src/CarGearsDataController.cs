@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System;
+using System.Globalization;
 
 public class CarGearsDataController 
 {
@@ -50,7 +51,7 @@ public class CarGearsDataController
 		string[] parameters = lines[index].Split(new char[] { '\t' });
 
 		float result = 0;
-		float.TryParse(parameters[3].Replace(",", "."), out result);
+		float.TryParse(parameters[3].Replace(",", "."), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out result);
 		return result;
 	}
 
@@ -63,7 +64,7 @@ public class CarGearsDataController
 		string[] parameters = lines[index].Split(new char[] { '\t' });
 
 		float result = 0;
-		float.TryParse(parameters[2].Replace(",", "."), out result);
+		float.TryParse(parameters[2].Replace(",", "."), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out result);
 		return result;
 	}
 }
