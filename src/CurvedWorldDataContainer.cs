@@ -1,3 +1,4 @@
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -52,8 +53,8 @@ public class CurvedWorldDataContainer
     private void ParseMinMax(string data, ref float min, ref float max)
     {
         string[] values = data.Split(';');
-        min = float.Parse(values[0]);
-        max = float.Parse(values[1]);
+        min = float.Parse(values[0], CultureInfo.InvariantCulture);
+        max = float.Parse(values[1], CultureInfo.InvariantCulture);
     }
 
     public void Load()
@@ -69,11 +70,11 @@ public class CurvedWorldDataContainer
         // shifts every later column index.
         string[] values = lines[3].Split(new char[] { '\t' }, System.StringSplitOptions.RemoveEmptyEntries);
 
-        left = float.Parse(values[1]);
-        right = float.Parse(values[2]);
+        left = float.Parse(values[1], CultureInfo.InvariantCulture);
+        right = float.Parse(values[2], CultureInfo.InvariantCulture);
 
-        up = float.Parse(values[4]);
-        down = float.Parse(values[5]);
+        up = float.Parse(values[4], CultureInfo.InvariantCulture);
+        down = float.Parse(values[5], CultureInfo.InvariantCulture);
 
         ParseMinMax(values[9],ref minStartTime, ref maxStartTime);
         ParseMinMax(values[10],ref upMin, ref upMax);
