@@ -34,7 +34,7 @@ public class DailyContainer : ContentContainer
 			string[] values = lines[i].Split('\t');
 			DailyData data = new DailyData();
 			data.rewardType = data.ParseRewardType(values[2]);
-			data.reward = float.Parse(values[3]);
+			data.reward = float.Parse(values[3], System.Globalization.CultureInfo.InvariantCulture);
 			dailyList.Add(data);
 		}
 	}
