@@ -18,7 +18,7 @@ public class EnvirnomentData
 		for(int i = first; i <= last; ++i)
 		{
 			string[] values = lines[i].Split('\t');
-			float probability = float.Parse(values[2]);
+			float probability = float.Parse(values[2], System.Globalization.CultureInfo.InvariantCulture);
 			ModuleData data = new ModuleData();
 			data.probability = probability;
 			modules.Add(data);
