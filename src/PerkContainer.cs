@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 
 public class PerkData
 {
@@ -60,11 +61,11 @@ public class PerkContainer : ContentContainer {
 			perk.description = values[1];
 			float value;
 			// An amount or cost that fails to parse stays 0 instead of stopping the load.
-			if(float.TryParse(values[3], out value))
+			if(float.TryParse(values[3], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out value))
 			{
 				perk.amount = value;
 			}
-			if(float.TryParse(values[4],out value))
+			if(float.TryParse(values[4], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out value))
 			{
 				perk.cost = value;
 			}
