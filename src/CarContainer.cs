@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -54,16 +55,16 @@ public class CarData {
         prefabName = data[1];
         localizationId = data[2];
         bonus1.type = DecodeBonusType(data[3]);
-        bonus1.value = float.Parse(data[4]);
+        bonus1.value = float.Parse(data[4], CultureInfo.InvariantCulture);
         bonus2.type = DecodeBonusType(data[5]);
-        bonus2.value = float.Parse(data[6]);
+        bonus2.value = float.Parse(data[6], CultureInfo.InvariantCulture);
         bonus3.type = DecodeBonusType(data[7]);
-        bonus3.value = float.Parse(data[8]);
+        bonus3.value = float.Parse(data[8], CultureInfo.InvariantCulture);
         blueprintAmount = int.Parse(data[9]);
         cost = new BigNumber(data[10]);
-        adChance = float.Parse(data[11]);
-        dailyChance = float.Parse(data[12]);
-        shopChance = float.Parse(data[13]);
+        adChance = float.Parse(data[11], CultureInfo.InvariantCulture);
+        dailyChance = float.Parse(data[12], CultureInfo.InvariantCulture);
+        shopChance = float.Parse(data[13], CultureInfo.InvariantCulture);
     }
 }
 
