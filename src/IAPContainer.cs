@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// Rows typed CurrencyPremium go to the normal list. Every other type goes to the starter packs,
@@ -54,7 +55,7 @@ public class IAPContainer : ContentContainer
 		for(int i=0;i<values.Length;++i)
 		{
 			float value = 0f;
-			float.TryParse(values[i], out value);
+			float.TryParse(values[i], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out value);
 			item.amount.Add(value);
 		}
 	}
