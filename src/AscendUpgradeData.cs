@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 
 public class AscendUpgradeData
 {
@@ -60,9 +61,9 @@ public class AscendUpgradeData
             }
 
 
-            // float.Parse uses the current culture and throws on text it cannot read.
-            data.bonusValue = float.Parse(numbers[offset + 1]);
-            data.bonusGold = float.Parse(numbers[offset + 2]);
+            // float.Parse reads the dots in any culture and throws on text it cannot read.
+            data.bonusValue = float.Parse(numbers[offset + 1], CultureInfo.InvariantCulture);
+            data.bonusGold = float.Parse(numbers[offset + 2], CultureInfo.InvariantCulture);
 
             levelData.Add(data);
         }
