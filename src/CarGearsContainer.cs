@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// Lazily created single instance holding the "car_gears" rows. A gear number indexes the list by
@@ -34,8 +35,8 @@ public sealed class CarGearsContainer : ContentContainer {
 			CarGearsData item = new CarGearsData();
 			item.id = int.Parse(values[0]); ;
 			item.gear = int.Parse(values[1]);
-			item.gearSpeedModifier = float.Parse(values[2]);
-			item.gearPercentReq = float.Parse(values[3]);
+			item.gearSpeedModifier = float.Parse(values[2], CultureInfo.InvariantCulture);
+			item.gearPercentReq = float.Parse(values[3], CultureInfo.InvariantCulture);
 			carGears.Add(item);
 		}
     }
