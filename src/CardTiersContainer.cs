@@ -34,7 +34,7 @@ public class CardTiersContainer : ContentContainer
         {
             string[] line = lines[lineId].Split('\t');
 
-            float price = float.Parse(line[2]);
+            float price = float.Parse(line[2], System.Globalization.CultureInfo.InvariantCulture);
 
             CardType type = CardType.Normal;
             switch (line[1])
