@@ -181,4 +181,16 @@ public class RaceTests
             Assert.Empty(EngineHost.Errors);
         }
     }
+
+    [Fact]
+    public void TheLastStagesBossSavedAsNextIsStillThereAfterARestart()
+    {
+        if (Isolated.Fork(this)) return;
+        using (Game game = Racer())
+        {
+            StagesManager.Reset(55, 20);   // opponent 1100, the last one of the last stage
+            game.Restart();
+            Assert.Contains("bossBattleButton", game.Screen);
+        }
+    }
 }
