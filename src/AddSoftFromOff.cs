@@ -12,7 +12,7 @@ public class AddSoftFromOff
     public static void SaveOpponentInfo()
     {
         // A boss at the front is replaced by the last defeated opponent. Bonus opponents store
-        // half their reward.
+        // their reward without the bonus multiplier.
         OpponentController opponentController = OpponentsController.Instance.opponents[0];
         Opponent opponent = opponentController.opponent;
         if (opponent.type == OpponentType.Boss)
@@ -24,7 +24,7 @@ public class AddSoftFromOff
         string rewardSoft;
         if (opponent.bonusOpponent)
         {
-            rewardSoft = (opponent.rewardSoft / 2).GetSaveFormat();
+            rewardSoft = (opponent.rewardSoft / (AscendManager.GetAscendBonusByType(AscendType.SoftForOpponentMultiplier) != 0 ? AscendManager.GetAscendBonusByType(AscendType.SoftForOpponentMultiplier) : 2)).GetSaveFormat();
         }
         else
         {
