@@ -64,6 +64,26 @@ public class RewardsTests
     }
 
     [Fact]
+    public void AfterDayTwentyTheCalendarStartsAgainAtDayOne()
+    {
+        if (Isolated.Fork(this)) return;
+        using (Game game = NewGame())
+        {
+            PlayerPrefsController.SetInt("LastDaily", 19);
+            DailyManager.Instance.Init();
+            Play(game, "click dailyButton", "click CollectDaily", "wait 1.5", "click actionButton", "wait 0.6", "click skipButton", "wait 1");
+
+            PlayerPrefsController.SetString("LastDailyTime", PlayfabManager.Instance.ServerTime.AddDays(-2).ToString());
+            GUIController.instance.ShowDaily(true);
+            Assert.Equal("50 cash", game.Label("dailyText"));
+            Play(game, "click CollectDaily", "wait 1");
+            Assert.Equal("50", Soft);
+            Assert.Equal(1, PlayerPrefsController.GetInt("LastDaily", 0));
+            Assert.Empty(EngineHost.Errors);
+        }
+    }
+
+    [Fact]
     public void TrophyTapOpensTheVideoPopupWhoseVideoPaysItsReward()
     {
         if (Isolated.Fork(this)) return;
