@@ -235,4 +235,25 @@ public class MenusTests
             Assert.InRange(Seconds(game.Label("Skill_1/timeText")), Seconds(left) - 60, Seconds(left) - 5);
         }
     }
+
+    [Fact]
+    public void ASkillRunDuringItsAdRunEndsTheAdBoostAndShowsTheCooldown()
+    {
+        if (Isolated.Fork(this)) return;
+        using (Game game = new Game())
+        {
+            PlayerPrefsController.SetBool("NicknameFinish", true);
+            Soft = new BigNumber(1000);
+            game.Do("click SkillsMenuButton", "wait 1", "click BuySkill#1", "wait 2", "click CloseMenu", "wait 1");
+            BigNumber tap = PlayerGearScoreController.GetTapDamage();
+            game.Do("click Skill_1Button", "wait 31");
+
+            GameController.Instance.ActivateSkillFromAd(SkillID.Skill_1);
+            game.Do("wait 1", "click DebugResetSkillCooldowns", "wait 1", "click Skill_1Button", "wait 31");
+            Assert.False(SkillsManager.GetSkillAdActive(SkillID.Skill_1));
+            Assert.Equal(tap, PlayerGearScoreController.GetTapDamage());
+            Assert.Equal("4:29", GameController.Instance.skills[0].timeText.text);
+            Assert.Empty(EngineHost.Errors);
+        }
+    }
 }
