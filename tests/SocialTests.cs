@@ -326,6 +326,24 @@ public class SocialTests
         }
     }
 
+    // Another player holds the name: the server refuses it, and the game asks again after a pause, not at once.
+    [Fact]
+    public void ATakenNicknameIsAskedForAgainAfterAPause()
+    {
+        if (Isolated.Fork(this)) return;
+        using (Game game = new Game())
+        {
+            game.Do("wait 5");
+            string me = PlayFabAuthentication.PlayFabId;
+            PlayFabServerStandIn.GetAccount(PlayFabServerStandIn.Login("CustomId", "other-player", true, null).PlayFabId).DisplayName = "Racer";
+            PlayFabServerStandIn.Login(a => a.PlayFabId == me, null);
+            game.Do("wait 26", "set screenKeyboard Racer", "wait 2", "click CloseNicknamePopup", "wait 2", "click AcceptNickname", "wait 2", "click EndNicknameTutorial", "wait 2");
+            Assert.NotEqual("Racer", Account().DisplayName);
+            Assert.True(PlayfabManager.Instance.IsInvoking("SetDisplayName"));
+            Assert.Empty(EngineHost.Errors);
+        }
+    }
+
     [Fact]
     public void NicknameGoesToTheServerAndAnEmptyOneIsRefused()
     {
