@@ -138,11 +138,11 @@ public class AdRewardContainer
             RewardData reward = ParseReward(line);
             string[] sessions = line[3].Split(';');
 
-            for (int jjj = 0; jjj < sessions.Length; jjj++)
+            for (int k = 0; k < sessions.Length; k++)
             {
-                if (!string.IsNullOrEmpty(sessions[jjj]))
+                if (!string.IsNullOrEmpty(sessions[k]))
                 {
-                    int session = int.Parse(sessions[jjj]);
+                    int session = int.Parse(sessions[k]);
 
                     bool find = false;
                     for (int j = 0; j < forSession.Count; j++)

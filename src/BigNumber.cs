@@ -373,16 +373,16 @@ public struct BigNumber
         return Object.Equals(val, other.val);
     }
 
-    public static bool operator ==(BigNumber world1, BigNumber world2)
+    public static bool operator ==(BigNumber left, BigNumber right)
     {
-        if (object.ReferenceEquals(world1, world2))
+        if (object.ReferenceEquals(left, right))
             return true;
         else
-            return world1.Equals(world2);
+            return left.Equals(right);
     }
 
-    public static bool operator !=(BigNumber world1, BigNumber world2)
+    public static bool operator !=(BigNumber left, BigNumber right)
     {
-        return !(world1 == world2);
+        return !(left == right);
     }
 }

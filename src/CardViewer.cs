@@ -32,10 +32,10 @@ public class CardViewer : MonoBehaviour
 
     private void setText(CardType type,int id)
     {
-        int a = CardManager.Instance.GetCardsOnLevel(type, id);
-        int b = CardManager.Instance.GetNeededCardsForNextLevel(type, id);
+        int cardsOnLevel = CardManager.Instance.GetCardsOnLevel(type, id);
+        int neededCards = CardManager.Instance.GetNeededCardsForNextLevel(type, id);
 
-        quantityValue.text = string.Format("{0}/{1}", a, b);
+        quantityValue.text = string.Format("{0}/{1}", cardsOnLevel, neededCards);
 
         float bonusValue =  CardManager.Instance.GetBonus(type, id);
         float bonusNextValue =  CardManager.Instance.GetBonusOnNextLevel(type, id);
@@ -90,7 +90,7 @@ public class CardViewer : MonoBehaviour
 
     private void SetProgressBar(CardType type,int id, bool newCard)
     {
-        int a = CardManager.Instance.GetCardsOnLevel(type, id);;
+        int cardsOnLevel = CardManager.Instance.GetCardsOnLevel(type, id);
         if(newCard)
         {
             newIcon.SetActive(true);
@@ -111,12 +111,12 @@ public class CardViewer : MonoBehaviour
             cardTypeIcon.SetActive(false);
         }
 
-        int b = CardManager.Instance.GetNeededCardsForNextLevel(type, id);
+        int neededCards = CardManager.Instance.GetNeededCardsForNextLevel(type, id);
         Vector3 progress = progressBar.localScale;
         // Scale is the ratio times 100, so a full bar has x = 100. Example: 3 of 6 cards gives 50,
-        // 9 of 6 gives 150 and is clamped to 100. A b of zero gives a float infinity or NaN, not
+        // 9 of 6 gives 150 and is clamped to 100. Zero neededCards gives a float infinity or NaN, not
         // an exception.
-        progress.x = (float)a/(float)b * 100;
+        progress.x = (float)cardsOnLevel/(float)neededCards * 100;
         if(progress.x > 100)
         {
             progress.x = 100;

@@ -67,9 +67,8 @@ public class DailyManager
     {
         // The stored time is shifted back 12 hours, the same as the checks in GetActiveDaily and
         // CanCollectDaily, so all of them compare dates on the same noon boundary.
-        var fge = PlayfabManager.Instance.ServerTime.Add(new TimeSpan(-12, 0, 0));
-        lastDailyTime = fge;
-        PlayerPrefsController.SetString(lastDailyTimeLabel, fge.ToString());
+        lastDailyTime = PlayfabManager.Instance.ServerTime.Add(new TimeSpan(-12, 0, 0));
+        PlayerPrefsController.SetString(lastDailyTimeLabel, lastDailyTime.ToString());
     }
 
     void LoadLastDailyTime()
@@ -214,8 +213,8 @@ public class DailyManager
     public void SetNotification()
     {
         DateTime serverTime = PlayfabManager.Instance.ServerTime;
-        string text = MIVEFEN.Localization.LocalizationManager.GetText(notifId);
-        string text2 = MIVEFEN.Localization.LocalizationManager.GetText(NotifTitleId);
+        string description = MIVEFEN.Localization.LocalizationManager.GetText(notifId);
+        string title = MIVEFEN.Localization.LocalizationManager.GetText(NotifTitleId);
         // Before 12:00, the reminder is set for 12:00, or for 30 minutes from now if it is already
         // 11:30 or later. After 12:00, a 30-minute reminder is set only while the daily is still
         // collectable.
@@ -224,22 +223,22 @@ public class DailyManager
             if (serverTime.TimeOfDay >= new TimeSpan(11, 30, 0))
             {
                 serverTime = PlayfabManager.Instance.ServerTime.AddMinutes(30);
-                NotificationManager.Instance.CreateNotification(serverTime, text2, text, 2);
+                NotificationManager.Instance.CreateNotification(serverTime, title, description, 2);
             }
             else
             {
                 serverTime = serverTime.Date + new TimeSpan(12, 0, 0);
-                NotificationManager.Instance.CreateNotification(serverTime, text2, text, 2);
+                NotificationManager.Instance.CreateNotification(serverTime, title, description, 2);
             }
         }
         else if (CanCollectDaily())
         {
             serverTime = PlayfabManager.Instance.ServerTime.AddMinutes(30);
-            NotificationManager.Instance.CreateNotification(serverTime, text2, text, 2);
+            NotificationManager.Instance.CreateNotification(serverTime, title, description, 2);
         }
         // This is always scheduled for 12:00 on the day after serverTime. If serverTime was moved
         // 30 minutes past midnight, it lands one day later.
         serverTime = serverTime.Date + new TimeSpan(1, 12, 0, 0);
-        NotificationManager.Instance.CreateNotification(serverTime, text2, text, 2);
+        NotificationManager.Instance.CreateNotification(serverTime, title, description, 2);
     }
 }

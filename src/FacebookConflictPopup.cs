@@ -70,25 +70,25 @@ public class FacebookConflictPopup : MonoBehaviour
             }
         }
 
-        string s1 = "<color=white>";
+        string playTime = "<color=white>";
         // Displayed ascends are one more than stored, so 0 shows as 1.
-        s1 += ++ascends;
-        s1 += "</color>";
-        progressDescriptionLabel[1].Refresh("popup_accountLink_playTime", new string[] { s1 });
+        playTime += ++ascends;
+        playTime += "</color>";
+        progressDescriptionLabel[1].Refresh("popup_accountLink_playTime", new string[] { playTime });
 
-        string s2 = "<color=white>";
+        string score = "<color=white>";
         // 50 levels per league: level 1..50 gives league 1, level 51 gives league 2. Level 0 also
         // gives league 1, since integer division rounds toward zero.
         int league = (level - 1) / 50 + 1;
-        s2 += LocalizationManager.GetText(string.Format("main_league{0}_title", league));
-        s2 += ", ";
+        score += LocalizationManager.GetText(string.Format("main_league{0}_title", league));
+        score += ", ";
         // 5 levels per tournament, 10 tournaments per league: level 57 gives (11 % 10) + 1 = 2.
         int tournament = ((level - 1) / 5) % 10 + 1;
-        s2 += "Tournament ";
-        s2 += tournament;
-        s2 += "</color>";
+        score += "Tournament ";
+        score += tournament;
+        score += "</color>";
 
-        progressDescriptionLabel[2].Refresh("popup_accountLink_Score", new string[] { s2 });
+        progressDescriptionLabel[2].Refresh("popup_accountLink_Score", new string[] { score });
         confirmDescriptionLabel.Refresh("popup_accountLink_warning2_description", new string[] { GetName(SocialMedia.FacebookName) });
         mainLinkDescriptionLabel.Refresh("popup_accountLink_link_description", new string[] { GetName(SocialMedia.FacebookName) });
 

@@ -71,12 +71,12 @@ public class IAPData
     }
     private void AddDoublePack()
     {
-        StarterPackData data1 = StarterPackContainer.Instance.GetStarterPack((int)amount[0] - 1);
-        IAPData data11 = IAPContainer.Instance.GetIAP(data1.iapID);
-        StarterPackData data2 = StarterPackContainer.Instance.GetStarterPack((int)amount[1] - 1);
-        IAPData data22 = IAPContainer.Instance.GetIAP(data2.iapID);
-        data11.AddReward();
-        data22.AddReward();
+        StarterPackData firstPack = StarterPackContainer.Instance.GetStarterPack((int)amount[0] - 1);
+        IAPData firstIap = IAPContainer.Instance.GetIAP(firstPack.iapID);
+        StarterPackData secondPack = StarterPackContainer.Instance.GetStarterPack((int)amount[1] - 1);
+        IAPData secondIap = IAPContainer.Instance.GetIAP(secondPack.iapID);
+        firstIap.AddReward();
+        secondIap.AddReward();
     }
 
     public void AddReward()

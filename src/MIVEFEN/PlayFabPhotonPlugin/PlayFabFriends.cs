@@ -181,16 +181,16 @@ namespace MIVEFEN.PlayFabPhotonPlugin {
                 if (parameters != null && parameters.Length == 2) {
                     List<string> leaderboardList = (List<string>)parameters[0];
                     List<string> dataKeyList = (List<string>)parameters[1];
-                    int value1 = 0;
+                    int dataKinds = 0;
                     if (leaderboardList != null && leaderboardList.Count > 0)
-                        value1++;
+                        dataKinds++;
                     if (dataKeyList != null && dataKeyList.Count > 0)
-                        value1++;
+                        dataKinds++;
                     // The batch size shrinks as more kinds of data are asked for: 14 friends with
                     // neither list, 14 with one list, 7 with both.
                     int count = result.facebookFriendsWithoutData.Count;
-                    if (value1 > 0)
-                        count = 14 / value1;
+                    if (dataKinds > 0)
+                        count = 14 / dataKinds;
                     if (count > result.facebookFriendsWithoutData.Count)
                         count = result.facebookFriendsWithoutData.Count;
                     List<FriendData> facebookFriends = result.facebookFriendsWithoutData.GetRange (0, count);
