@@ -37,7 +37,7 @@ public class AchievmentPaneController : MonoBehaviour, IClose, IGuiControl
     /// </summary>
     private AchievmentItem InstantiateAchievment(int id)
 	{
-		GameObject achiement =(GameObject) Instantiate(achievmentPrefab, achievmentsParent);
+		GameObject achiement = Instantiate(achievmentPrefab, achievmentsParent);
 		achiement.SetActive(true);
 		AchievmentItem achievementItem = achiement.GetComponent<AchievmentItem>();
 		achievementItem.SetID(id);

@@ -411,7 +411,7 @@ public class AscendManager
             BigNumber cost = 0;
             for (int i = 0; i < lv; i++)
             {
-                cost += (double)AscendUpgradeContainer.Instance.GetUpgradeCost((int)ascendID, i);
+                cost += AscendUpgradeContainer.Instance.GetUpgradeCost((int)ascendID, i);
             }
 
             cost += AscendParametersDataContainer.Instance.GetNewAscendCost(ownedAscends.Count - 1);

@@ -76,7 +76,7 @@ public struct BigNumber
 
     public BigNumber(int d)
     {
-        this.val = (double)Convert.ToInt32(d);
+        this.val = Convert.ToInt32(d);
         this.index = null;
     }
 

@@ -37,7 +37,7 @@ public class BlueprintButtonController : MonoBehaviour
                             CarManager.Instance.GetBlueprints(currentCarNumber);
             // The price is the per-blueprint cost times the missing count, e.g. 4 missing at 25
             // each costs 100.
-            BigNumber missingCost = CarContainer.Instance.GetCost(currentCarNumber)*(float)missingBp;
+            BigNumber missingCost = CarContainer.Instance.GetCost(currentCarNumber)*missingBp;
             // The comparison is strict, so holding exactly the price still shows the gray premium
             // icon.
             if (missingCost < PlayerAmountController.Instance.PremiumAmount)

@@ -239,7 +239,7 @@ public class CardManager
 	public void SellCards(CardType type, int id, int count)
 	{
 		BigNumber newMoney = CardTiersContainer.Instance.GetPrice(type);
-		newMoney *= (float)count;
+		newMoney *= count;
 		PlayerAmountController.Instance.CollectAmount += newMoney;
 
 		switch (type)

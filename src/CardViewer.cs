@@ -116,7 +116,7 @@ public class CardViewer : MonoBehaviour
         // Scale is the ratio times 100, so a full bar has x = 100. Example: 3 of 6 cards gives 50,
         // 9 of 6 gives 150 and is clamped to 100. Zero neededCards gives a float infinity or NaN, not
         // an exception.
-        progress.x = (float)cardsOnLevel/(float)neededCards * 100;
+        progress.x = (float)cardsOnLevel/neededCards * 100;
         if(progress.x > 100)
         {
             progress.x = 100;

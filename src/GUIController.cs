@@ -437,7 +437,7 @@ public class GUIController : MonoBehaviour
             }
 
             // The trophy raycast needs a press position, so a call without event data skips it.
-            if (Trophy.instance.activated && (object)eventData != null)
+            if (Trophy.instance.activated && eventData != null)
             {
                 TryTappingTrophy(eventData.pressPosition);
             }

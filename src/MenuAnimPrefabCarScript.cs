@@ -39,7 +39,7 @@ public class MenuAnimPrefabCarScript : MonoBehaviour
         // has it disabled too.
         collid = carPrefab.transform.Find("body_group/car_body").gameObject.GetComponentInChildren<Collider>();
         collid.enabled = false;
-        carP = (GameObject)Instantiate(carPrefab, this.transform.position, this.transform.rotation, carBody);
+        carP = Instantiate(carPrefab, this.transform.position, this.transform.rotation, carBody);
         if (carP != null)
         {
             Car car = carP.GetComponent<Car>();

@@ -49,7 +49,7 @@ public class MenuAnimPrefabTournamentRaceTunelScript : MonoBehaviour
             for (int i = 0; i < go.Length; i++)
             {
                 if (go[i]) Destroy(go[i]);
-                go[i] = (GameObject)Instantiate(tunelPrefab, this.transform.position, this.transform.rotation, tunelHolder);
+                go[i] = Instantiate(tunelPrefab, this.transform.position, this.transform.rotation, tunelHolder);
                 // Copies are placed 400 apart going back along Z, at scale 2.
                 go[i].transform.localPosition = new Vector3(0, 0, i * -400);
                 go[i].transform.localScale = new Vector3(2, 2, 2);

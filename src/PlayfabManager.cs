@@ -111,7 +111,7 @@ public class PlayfabManager : MonoBehaviour {
     /// double.
     /// </summary>
     double ImportDouble(ulong value) {
-        return (double)value;
+        return value;
     }
 
     double ImportDecimal(decimal value) {
@@ -641,13 +641,13 @@ public class PlayfabManager : MonoBehaviour {
         }
         time += days;
         time += "d ";
-        int hours = Mathf.Abs((int)timeSpan.Hours);
+        int hours = Mathf.Abs(timeSpan.Hours);
         if (hours < 10) {
             time += "0";
         }
         time += hours;
         time += "h ";
-        int minutes = Mathf.Abs((int)timeSpan.Minutes);
+        int minutes = Mathf.Abs(timeSpan.Minutes);
         if (minutes < 10) {
             time += "0";
         }

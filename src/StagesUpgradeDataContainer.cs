@@ -138,7 +138,7 @@ public class SkillsManager
         }
 
         int level = ownedSkillsLevel[skillId].level;
-        level += (int)CardManager.Instance.GetBonus(CardType.Legendary, (int)skillId);
+        level += (int)CardManager.Instance.GetBonus(CardType.Legendary, skillId);
         return level;
     }
 
@@ -153,7 +153,7 @@ public class SkillsManager
     public static BigNumber GetSkillUpgradeCost(int skillId)
     {
         // get upgrade lv by playerprefs
-        int skillLvPrefs = GetSkillLv(skillId) - CardManager.Instance.GetLevel(CardType.Legendary, (int)skillId);
+        int skillLvPrefs = GetSkillLv(skillId) - CardManager.Instance.GetLevel(CardType.Legendary, skillId);
         return SkillsDataContainer.Instance.GetSkillCost(skillId, skillLvPrefs);
     }
 
@@ -220,7 +220,7 @@ public class SkillsManager
     public static float Skill_BoostValueUpgradeIncrease(int id)
     {
         int level = 0;
-        level = GetSkillLv((int)id);
+        level = GetSkillLv(id);
 
         if (level == 0)
         {
@@ -246,7 +246,7 @@ public class SkillsManager
     /// </summary>
     public static bool CanUpgradeSkillBecauseOfSkillLv(int skillId)
     {
-        return SkillsDataContainer.Instance.GetMaxUpgradeLv() > (GetSkillLv(skillId) - CardManager.Instance.GetLevel(CardType.Legendary, (int)skillId)); // skill and card levels
+        return SkillsDataContainer.Instance.GetMaxUpgradeLv() > (GetSkillLv(skillId) - CardManager.Instance.GetLevel(CardType.Legendary, skillId)); // skill and card levels
     }
 
     public static bool UpgradeSkill(int skillId)
@@ -262,7 +262,7 @@ public class SkillsManager
             ownedSkillsLevel[skillId] = skill;
 
             // set skill lv to prefs
-            SetSkillLv(skillId, GetSkillLv(skillId) - CardManager.Instance.GetLevel(CardType.Legendary, (int)skillId));
+            SetSkillLv(skillId, GetSkillLv(skillId) - CardManager.Instance.GetLevel(CardType.Legendary, skillId));
 
             // apply costs
             PlayerAmountController.Instance.forceUpdate = true;

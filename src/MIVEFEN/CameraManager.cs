@@ -29,7 +29,7 @@ namespace MIVEFEN
             float maxX = 0.75f;
 
             maxX = maxX - minX;
-            aspect = (float)Screen.width / (float)Screen.height;
+            aspect = (float)Screen.width / Screen.height;
             aspect = aspect - minX;
             aspect = aspect / maxX;
 

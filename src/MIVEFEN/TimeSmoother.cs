@@ -116,7 +116,7 @@ namespace MIVEFEN
                 sum += timeList[i];
             }
 
-            smoothDeltaTime = sum / (float)listLength;
+            smoothDeltaTime = sum / listLength;
             // For example, an average of 0.02 and a previous value of 0.016 give 0.018.
             smoothDeltaTime = (smoothDeltaTime + oldSmoothTime) / 2;
 
