@@ -206,8 +206,7 @@ public class AdRewardContainer
             result = ContentManager.LoadContent(content);
         }
 
-        string[] lines = result.Split(new char[] { '\n', '\r' }, System.StringSplitOptions.RemoveEmptyEntries);
-        return lines;
+        return result.Split(new char[] { '\n', '\r' }, System.StringSplitOptions.RemoveEmptyEntries);
     }
 
     /// <summary>

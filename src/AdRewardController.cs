@@ -150,8 +150,7 @@ public class AdRewardController
 
     private RewardData SessionReward()
     {
-        RewardData reward = AdRewardContainer.Instance.GetReward(sessionNumber);
-        return reward;
+        return AdRewardContainer.Instance.GetReward(sessionNumber);
     }
 
     private RewardData RandomAdReward()

@@ -62,8 +62,7 @@ public class AscendParametersDataContainer
         if (ascendCount >= upgradeData.Count || ascendCount < 0)
             return new BigNumber(0);
 
-        BigNumber res = upgradeData[ascendCount].upgradeCost;
-        return res;
+        return upgradeData[ascendCount].upgradeCost;
     }
     public BigNumber GetRerollAscendPremiumCost(int ascendCount)
     {

@@ -190,8 +190,7 @@ public class BasicUpgradeParametersManager : BasicUpgradeParametersDataControlle
     public static void UpdateTapDamageFromUpgrades()
     {
         // Tap power is the Tap upgrade's gear score alone, with no bonuses.
-        BigNumber temporaryTapDamageFromUpgrades = GetBasicUpgradeParameter(BasicUpgradeType.Tap).gearScore;
-        totalTapDamageFromUpgrades = temporaryTapDamageFromUpgrades;
+        totalTapDamageFromUpgrades = GetBasicUpgradeParameter(BasicUpgradeType.Tap).gearScore;
         PlayerGearScoreController.SetTapDamageDirty();
     }
     #endregion

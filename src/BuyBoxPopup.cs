@@ -75,8 +75,7 @@ public class BuyBoxPopup : MonoBehaviour, IClose
         // unchanged.
         string cost = string.Format("{0}{1}", "{0}", BoxesContainer.Instance.GetBox(boxType).collectCost.GetAmount());
         // The description needs {0} for the box name and {1} for the cost.
-        string text2 = string.Format(descTranslation, typeTranslation, cost);
-        text.SetText(text2, IconIndex.Collect);
+        text.SetText(string.Format(descTranslation, typeTranslation, cost), IconIndex.Collect);
     }
 
     public void BuyBox()

@@ -86,14 +86,12 @@ public class CurvedWorldDataContainer
 
     public float InitialTimeRand()
     {
-        float time = Random.Range(minStartTime, maxStartTime);
-        return time;
+        return Random.Range(minStartTime, maxStartTime);
     }
 
     public float RandTime()
     {
-        float time = Random.Range(minRandTime, maxRandTime);
-        return time;
+        return Random.Range(minRandTime, maxRandTime);
     }
 
     /// <summary>

@@ -59,9 +59,7 @@ public class GamePrefabHolder : MonoBehaviour
     public GameObject GetCar(string prefabName, bool garage)
     {
         // Returns null when no model has that exact name.
-        GameObject prefab = Array.Find<GameObject>(carModels, c => c.name == prefabName);
-
-        return prefab;
+        return Array.Find<GameObject>(carModels, c => c.name == prefabName);
     }
 
 

@@ -49,9 +49,7 @@ public class GameTimeController : MonoBehaviour
             CheatsDetectorsManager.LocalDateTimeCheaterDetected();
         }
 
-        DateTime date = new DateTime(ticks);
-
-        return date;
+        return new DateTime(ticks);
     }
 
     public static void SetLastRunDateTimeFromLocal(DateTime _dateTime)
@@ -70,9 +68,7 @@ public class GameTimeController : MonoBehaviour
     DateTime LoadLastRunDateTimeFromRemote()
     {
         long ticks = PlayerPrefsController.GetLong("LastRunDateTimeFromRemote", 0);
-        DateTime date = new DateTime(ticks);
-
-        return date;
+        return new DateTime(ticks);
     }
     #endregion
 

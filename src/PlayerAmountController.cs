@@ -193,8 +193,7 @@ public class PlayerAmountController
 
     private BigNumber GetSoftDefaultAmount()
     {
-        var startValue = StartParametersManager.GetStartSoftCurrency();
-        return startValue;
+        return StartParametersManager.GetStartSoftCurrency();
     }
 
     /// <summary>
@@ -268,8 +267,7 @@ public class PlayerAmountController
 
     private BigNumber GetPremiumDefaultAmount()
     {
-        var startValue = StartParametersManager.GetStartPremiumCurrency();
-        return startValue;
+        return StartParametersManager.GetStartPremiumCurrency();
     }
 
 
@@ -305,8 +303,7 @@ public class PlayerAmountController
 
     private BigNumber GetAscendDefaultAmount()
     {
-        var startValue = StartParametersManager.GetStartAscendCurrency();
-        return startValue;
+        return StartParametersManager.GetStartAscendCurrency();
     }
 
     /// <summary>
@@ -364,7 +361,6 @@ public class PlayerAmountController
 
     private BigNumber GetCollectDefaultAmount()
     {
-        var startValue = StartParametersManager.GetStartCollectCurrency();
-        return startValue;
+        return StartParametersManager.GetStartCollectCurrency();
     }
 }

@@ -232,8 +232,7 @@ public class SkillBase : MonoBehaviour
         // Cooldown bonuses use odd ascend ids (skill 0 → 1, skill 1 → 3). Durations use the even
         // id after each.
         int ascendID = 1 + 2 * skillID;
-        float cooldown = SkillsManager.GetSkillCooldown(skillID) + AscendManager.GetAscendBonus(ascendID);
-        return cooldown;
+        return SkillsManager.GetSkillCooldown(skillID) + AscendManager.GetAscendBonus(ascendID);
     }
 
     private float GetMaxDurationTime()

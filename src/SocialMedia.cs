@@ -94,8 +94,7 @@ public static string FacebookName
     {
         string message = MIVEFEN.Localization.LocalizationManager.GetText("leaderboards_menu_invite_text");
         string yourFriends = MIVEFEN.Localization.LocalizationManager.GetText("leaderboards_menu_invite_button");
-        string apptInvitation = appInviteKey;
-        FacebookManager.ShowFacebookRequestDialog(message, yourFriends, apptInvitation);
+        FacebookManager.ShowFacebookRequestDialog(message, yourFriends, appInviteKey);
     }
 
     #endregion

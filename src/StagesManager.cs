@@ -50,9 +50,7 @@ public class StagesManager : StagesDataController
     public static Opponent LoadCurrentOpponent() 
     {   
         int CurrentOpponentID = StagesDataController.LoadCurrentOpponentID();
-        Opponent opponent = StagesDataController.LoadOpponent(CurrentOpponentID);
-
-        return opponent;
+        return StagesDataController.LoadOpponent(CurrentOpponentID);
     }
 
     

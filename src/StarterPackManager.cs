@@ -34,8 +34,7 @@ public class StarterPackManager : MonoBehaviour
     public int LoadLastStarterPackIndex()
     {
         // -1 means no pack has been shown yet.
-        int index = PlayerPrefsController.GetInt(lastStarterPackLabel, -1);
-        return index;
+        return PlayerPrefsController.GetInt(lastStarterPackLabel, -1);
     }
 
     public static void ClearBuyedStarterPacks()

@@ -357,8 +357,7 @@ public class UnitAmount
     {
         // This is the form the string constructor reads back; 1.5E+4 round-trips as mantissa 1.5
         // with factor 4.
-        string res = eNotationAmount.ToString() + "E+" + eNotationMultiplyingFactor;
-        return res;
+        return eNotationAmount.ToString() + "E+" + eNotationMultiplyingFactor;
     }
 
     /// <summary>

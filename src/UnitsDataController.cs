@@ -9,8 +9,7 @@ public class UnitsDataController
         // The key is the unit type name plus "eNotationAmount". It must match the key used in
         // SaveBigNumber.
         string eNotationAmount = PlayerPrefsController.GetString(unitType.ToString() + "eNotationAmount", defaultENotationAmount);
-        BigNumber bigNumber = new BigNumber(eNotationAmount);
-        return bigNumber;
+        return new BigNumber(eNotationAmount);
     }
 
     public static void SaveBigNumber(BigNumber unitAmount, UnitType unitType)

@@ -229,8 +229,7 @@ namespace MIVEFEN
             float timeNormalized = Mathf.Abs(zoffset) / zoffsetMax;
             float factor = fovCurve.Evaluate(timeNormalized);
             // With factor 0 the FOV is the frame's own FOV, and with factor 1 it is maxFOV.
-            float fovTemp = Mathf.Lerp(frames[activeFrame].fov, maxFOV, factor);
-            positionController.targetCamera.fieldOfView = fovTemp;
+            positionController.targetCamera.fieldOfView = Mathf.Lerp(frames[activeFrame].fov, maxFOV, factor);
 
      }
     }

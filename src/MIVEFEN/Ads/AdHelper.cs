@@ -83,8 +83,7 @@ namespace MIVEFEN.Ads
 
             // Diagonal in inches from pixel size over dpi, e.g. 1080x1920 at 420 dpi gives about
             // 5.2.
-            float diagonal = Mathf.Sqrt(Mathf.Pow(Screen.height / dpi, 2f) + Mathf.Pow(Screen.width / dpi, 2f));
-            return diagonal;
+            return Mathf.Sqrt(Mathf.Pow(Screen.height / dpi, 2f) + Mathf.Pow(Screen.width / dpi, 2f));
         }
 
         private static bool CanFitTabletBanner()

@@ -587,8 +587,7 @@ namespace MIVEFEN.Ads.Internal
                 Logger.LogError(LogTag, "Prefs not ready, ignoring save");
                 return;
             }
-            AdCounterStatus savedCounterStatus = counterStatus;
-            string json = savedCounterStatus.ToJson();
+            string json = counterStatus.ToJson();
             if (isUsingCustomPrefs)
             {
                 if (customSaveDelegate == null)
