@@ -2,7 +2,7 @@ using MIVEFEN;
 using UnityEngine;
 using Xunit;
 
-// The bottom menu's tabs, car-part upgrades and milestones, the detail popups, and skills (issue 12).
+// The bottom menu's tabs, car-part upgrades and milestones, the detail popups, and skills.
 public class MenusTests
 {
     static BigNumber Soft
