@@ -24,7 +24,7 @@ public class AddSoftFromOff
         string rewardSoft;
         if (opponent.bonusOpponent)
         {
-            rewardSoft = (opponent.rewardSoft / (AscendManager.GetAscendBonusByType(AscendType.SoftForOpponentMultiplier) != 0 ? AscendManager.GetAscendBonusByType(AscendType.SoftForOpponentMultiplier) : 2)).GetSaveFormat();
+            rewardSoft = (opponent.rewardSoft / GameController.BonusOpponentMultiplier()).GetSaveFormat();
         }
         else
         {

@@ -663,6 +663,15 @@ public class GameController : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// A bonus opponent's soft reward multiplier: the ascend bonus, or 2 while it is 0.
+    /// </summary>
+    public static float BonusOpponentMultiplier()
+    {
+        float multiplier = AscendManager.GetAscendBonusByType(AscendType.SoftForOpponentMultiplier);
+        return multiplier != 0 ? multiplier : 2;
+    }
+
     bool TryMakeOpponentBonus(Opponent opponentData)
     {
         if (PlayerPrefsController.GetBool("CardTutorialFinish", false) && opponentData.type == OpponentType.Normal)
@@ -671,15 +680,7 @@ public class GameController : MonoBehaviour
             if (StartParametersManager.ChanceForGoldForOpponentMultiplier() > a)
             {
                 opponentData.bonusOpponent = true;
-                if (AscendManager.GetAscendBonusByType(AscendType.SoftForOpponentMultiplier) != 0)
-                {
-                    opponentData.rewardSoft *= AscendManager.GetAscendBonusByType(AscendType.SoftForOpponentMultiplier);
-
-                }
-                else
-                {
-                    opponentData.rewardSoft *= 2;
-                }
+                opponentData.rewardSoft *= BonusOpponentMultiplier();
 
                 return true;
 
@@ -1126,7 +1127,7 @@ public class GameController : MonoBehaviour
             // multiplier here undoes that before it is respawned for farming.
             if (opponent.bonusOpponent)
             {
-                opponent.rewardSoft /= AscendManager.GetAscendBonusByType(AscendType.SoftForOpponentMultiplier) != 0 ? AscendManager.GetAscendBonusByType(AscendType.SoftForOpponentMultiplier) : 2;
+                opponent.rewardSoft /= BonusOpponentMultiplier();
                 opponent.bonusOpponent = false;
             }
 
