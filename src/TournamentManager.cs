@@ -363,14 +363,8 @@ public class TournamentManager : MonoBehaviour
         initializing = false;
         if (errorType != ErrorType.InternetNotReachable && errorType != ErrorType.InvalidToken)
         {
-            Instance.StartCoroutine(InitAfterTime(5));
+            Instance.StartCoroutine(AfterTime(5, Init));
         }
-    }
-
-    private static IEnumerator InitAfterTime(float time)
-    {
-        yield return new WaitForSeconds(time);
-        Init();
     }
 
     public static void OpenTournamentPopup()
@@ -686,16 +680,13 @@ public class TournamentManager : MonoBehaviour
         }
         else
         {
-            Instance.StartCoroutine(CollectRewardAfterTime(5));
-        }
-    }
-
-    private static IEnumerator CollectRewardAfterTime(float time)
-    {
-        yield return new WaitForSeconds(time);
-        if (RewardToCollect)
-        {
-            PlayFabTournament.CollectReward(tournaments[rewardToCollectIndex].name, CollectRewardSuccess, CollectRewardFail);
+            Instance.StartCoroutine(AfterTime(5, () =>
+            {
+                if (RewardToCollect)
+                {
+                    PlayFabTournament.CollectReward(tournaments[rewardToCollectIndex].name, CollectRewardSuccess, CollectRewardFail);
+                }
+            }));
         }
     }
 
@@ -866,10 +857,10 @@ public class TournamentManager : MonoBehaviour
         RemoveFromTournament();
     }
 
-    private static IEnumerator RemoveFromTournamentAfterTime(float time)
+    private static IEnumerator AfterTime(float time, Action action)
     {
         yield return new WaitForSeconds(time);
-        RemoveFromTournament();
+        action();
     }
 
     /// <summary>
@@ -892,7 +883,7 @@ public class TournamentManager : MonoBehaviour
     /// </summary>
     private static void RemoveFromTournamentFail(ErrorType errorType, string msg)
     {
-        Instance.StartCoroutine(RemoveFromTournamentAfterTime(5));
+        Instance.StartCoroutine(AfterTime(5, RemoveFromTournament));
     }
 
     private static void ShowRemoveFromTournamentPopup()
