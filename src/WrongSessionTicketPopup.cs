@@ -34,6 +34,7 @@ public class WrongSessionTicketPopup : MonoBehaviour {
 
     void SetSessionTicketSuccess() {
         PlayfabManager.Instance.CanShowSessionTicketPopup = true;
+        PlayerPrefsManager.EnableSend();
         Instantiate(GUIController.instance.loaderBlendPrefab);
         SceneManager.LoadScene("GameScene");
     }

@@ -289,6 +289,9 @@ public class SocialTests
         GameHost host = Start(save, "device-0002");
         Assert.Equal("Saved on: <color=white>Editor</color>", Label("oldAccount1"));
         Assert.Equal("10 HP", Label("hpDisplay"));
+        // Nothing reaches the server while the popup waits for the choice, though the game plays on.
+        foreach (string line in new[] { "pause", "resume", "wait 10" }) host.Do(line);
+        Assert.Equal("device-0001", Account().Revision["deviceId"]);
         foreach (string line in new[] { "click " + choice, "wait 5" }) host.Do(line);
         Assert.Null(Label("oldAccount1"));
         int stage = choice == "LocalPlayerPrefs" ? 1 : 3;
@@ -307,12 +310,14 @@ public class SocialTests
         using (Game game = new Game())
         {
             game.Do("wait 5");
-            // The game holds this popup back until the rater has been shown once.
-            PlayerPrefsController.SetInt("ShowRaterCount", 1);
             // The player logs in to this account on another device: the server keeps that session.
             ExecuteCloudScriptRequest other = new ExecuteCloudScriptRequest { FunctionName = "SetSessionTicket", FunctionParameter = new Dictionary<string, object> { { "sessionTicket", "other-device" } } };
             PlayFabClientAPI.ExecuteCloudScript(other, result => { }, error => { });
             game.Do("click DebugNextStage", "wait 5");
+            // The game holds this popup back until the rater has been shown once.
+            Assert.DoesNotContain("Restart", game.Screen);
+            PlayerPrefsController.SetInt("ShowRaterCount", 1);
+            game.Do("wait 1");
             Assert.Contains("Restart", game.Screen);
             Assert.Equal(1, ServerStage());
 

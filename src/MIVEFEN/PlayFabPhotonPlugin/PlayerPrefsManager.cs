@@ -111,6 +111,7 @@ namespace MIVEFEN.PlayFabPhotonPlugin
             if (sendCoroutine != null)
             {
                 PlayFabHelper.PlayFabController.StopCoroutine(sendCoroutine);
+                sendCoroutine = null;
                 canStartCoroutine = true;
             }
             canSend = false;
@@ -335,7 +336,7 @@ namespace MIVEFEN.PlayFabPhotonPlugin
 
         static void StartSendCourutine()
         {
-            if (canStartCoroutine)
+            if (canStartCoroutine && canSend)
             {
                 sendCoroutine = PlayFabHelper.PlayFabController.StartCoroutine(SendAfterDelay());
             }
@@ -392,13 +393,12 @@ namespace MIVEFEN.PlayFabPhotonPlugin
         public static void Send(BoolResult SendResult = null)
         {
             if (!canSend)
-                if ((Time.realtimeSinceStartup - lastSendTime) < 2.5f)
-                {
-                    Log("Try call in low periods");
-                    if (SendResult != null)
-                        SendResult(false);
-                    return;
-                }
+            {
+                Log("Send is disabled");
+                if (SendResult != null)
+                    SendResult(false);
+                return;
+            }
 
             var prefsToSend = new Dictionary<string, string>();
             var removedKeys = new List<string>();
