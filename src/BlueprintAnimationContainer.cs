@@ -51,11 +51,11 @@ public class BlueprintAnimationContainer : MonoBehaviour {
             yield return null;
         }
 
-        // Sets the block before showing, so new AddBlueprint calls during the pop-up only enqueue.
-        StartCoroutine("AnimBlock");
-
         if (queue.Count > 0)
         {
+            // Sets the block before showing, so new AddBlueprint calls during the pop-up only enqueue.
+            StartCoroutine("AnimBlock");
+
             BlueprintInfo info = queue.Dequeue();
 
             GameObject blueprint = Instantiate(blueprintPrefab, GUIController.instance.gameObject.transform);

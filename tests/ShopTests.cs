@@ -133,7 +133,13 @@ public class ShopTests
         {
             int before = AllBlueprints;
             game.Do("click PremiumShopButton", "wait 1");
-            for (int i = 0; i < 3; i++) game.Do("click ButtonAction#2", "click YesButtonAction", "wait 1", "click ButtonAction#2", "wait 3");
+            // Each perk's blueprints pop up, also when it is used just after the last pop-up of the one before.
+            for (int i = 0; i < 3; i++)
+            {
+                game.Do("click ButtonAction#2", "click YesButtonAction", "wait 1", "click ButtonAction#2", "wait 1");
+                Assert.Contains("blueprintNameDisplay", game.Screen);
+                game.Do("wait 6");
+            }
             Assert.Equal(before + 9, AllBlueprints);
             Assert.Equal(10, Premium);
 
