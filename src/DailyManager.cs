@@ -204,6 +204,8 @@ public class DailyManager
                 GameController.Instance.RotateCarsds(BoxType.Diamond, true);
                 break;
             case DailyRewardType.Soft:
+                PlayerAmountController.Instance.forceUpdate = true;
+                PlayerAmountController.Instance.SoftAmount += count;
                 break;
             default:
                 break;
