@@ -213,7 +213,7 @@ public class BasicUpgradeSkillsManager
         }
         else
         {
-            return true;
+            return false;
         }
     }
 
