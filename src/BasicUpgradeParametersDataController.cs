@@ -87,8 +87,8 @@ public class BasicUpgradeParametersDataController
         basicUpgradeParameter.basicUpgradeType = basicUpgradeType;
         if (basicUpgradeParameter.lv != 0)
         {
-            basicUpgradeParameter.gearScore = BasicUpgradeContainer.Instance.GetGearScore(basicUpgradeType, upgradeLv);
-            basicUpgradeParameter.totalCost = BasicUpgradeContainer.Instance.GetTotalCost(basicUpgradeType, upgradeLv);
+            basicUpgradeParameter.gearScore = BasicUpgradeContainer.Instance.GetGearScore(basicUpgradeType, basicUpgradeParameter.lv);
+            basicUpgradeParameter.totalCost = BasicUpgradeContainer.Instance.GetTotalCost(basicUpgradeType, basicUpgradeParameter.lv);
         }
 
         return basicUpgradeParameter;
@@ -214,7 +214,7 @@ public class BasicUpgradeParametersManager : BasicUpgradeParametersDataControlle
     {
         int lv = GetUpgradeLv(basicUpgradeParameter.basicUpgradeType) + level;
         BigNumber costAtCurrentItemTypeUpgradeLevel = GetBasicUpgradeParameterByLv(basicUpgradeParameter.basicUpgradeType, lv).totalCost;
-        BigNumber totalCostToBuyWithCards = basicUpgradeParameter.totalCost + costAtCurrentItemTypeUpgradeLevel;
+        BigNumber totalCostToBuyWithCards = costAtCurrentItemTypeUpgradeLevel - basicUpgradeParameter.totalCost;
         return PlayerAmountController.Instance.SoftAmount >= totalCostToBuyWithCards;
     }
 
