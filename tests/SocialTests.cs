@@ -289,7 +289,7 @@ public class SocialTests
         GameHost host = Start(save, "device-0002");
         Assert.Equal("Saved on: <color=white>Editor</color>", Label("oldAccount1"));
         Assert.Equal("10 HP", Label("hpDisplay"));
-        // Nothing reaches the server while the popup waits for the choice, though the game plays on.
+        // Nothing reaches the server while the popup waits for the choice, not even when the app is left and resumed.
         foreach (string line in new[] { "pause", "resume", "wait 10" }) host.Do(line);
         Assert.Equal("device-0001", Account().Revision["deviceId"]);
         foreach (string line in new[] { "click " + choice, "wait 5" }) host.Do(line);

@@ -26,7 +26,6 @@ namespace MIVEFEN.PlayFabPhotonPlugin
         static List<string> purchasesWaitingForAnwser = new List<string>();
 
         static bool canStartCoroutine = true;
-        static float lastSendTime = 0;
         static Coroutine sendCoroutine = null;
 
         static bool canSend = true;
@@ -434,7 +433,6 @@ namespace MIVEFEN.PlayFabPhotonPlugin
             if (errorType == ErrorType.None)
             {
                 Log("Send data to server: " + MIVEFEN.LitJson.JsonMapper.ToJson(prefsToSend));
-                lastSendTime = Time.realtimeSinceStartup;
                 ExecuteCloudScript("UpdateUserData", parameters, SendSuccess, SendFail, new object[] { prefsToSend, removedKeys, claimPurchases, SendResult });
             }
             else
